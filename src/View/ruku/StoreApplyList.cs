@@ -1,0 +1,439 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using TradingSysUI.CommonCtrl;
+using TradingSysUI.Helper;
+using Newtonsoft.Json;
+using TradingSysUI.Model;
+using com.valtetix.csClientService.entity;
+using AppException;
+
+namespace TradingSysUI.View.ruku
+{
+    public class StoreApplyList : UserControl
+    {
+        //分页
+        PageCtlModel _PageCtlModel;
+        private Panel panel1;
+        private Label label1;
+        private Label label2;
+        private Panel panel2;
+        private DataGridView dataGridView1;
+        private DataGridViewTextBoxColumn ID;
+        private DataGridViewTextBoxColumn name;
+        private DataGridViewTextBoxColumn tradeNum;
+        private DataGridViewTextBoxColumn signNum;
+        private DataGridViewTextBoxColumn goodsNum;
+        private DataGridViewTextBoxColumn personSignNum;
+        private DataGridViewButtonColumn Column1;
+        private GridPageCtrl gridPageCtrl1;
+        private IContainer components = null;
+
+        public StoreApplyList()
+        {
+            InitializeComponent();
+            //关闭DataGridView的自动生成列
+            dataGridView1.AutoGenerateColumns = false;
+            //初始化分页控件
+            _PageCtlModel = gridPageCtrl1._PageCtlModel;
+            gridPageCtrl1._BTClick += PageImlp;
+            //查询数据
+            PageImlp("first", "");
+        }
+
+        //查询点击
+        private void button1_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                //设置查询参数
+                FindSortitionApplyList_Send send = new FindSortitionApplyList_Send();
+                send.page = _PageCtlModel.pageNow.ToString();
+                send.rows = _PageCtlModel.pageNum.ToString();
+                HessianCommand _HessianCommand = new HessianCommand();
+                _HessianCommand.command = HessianRequestComand.FindSortitionApplyList;
+                _HessianCommand.commandJson = DESCryp.Encrypt(JsonConvert.SerializeObject(send), DESCryp.key);
+                HessianProxyAsync _HessianProxyAsync = new HessianProxyAsync(HessianHelper.GetHessianHelper().HessianProxySync);
+                //回调函数
+                Action<IAsyncResult> resultFunction = delegate(IAsyncResult asyresult)
+                {
+                    try
+                    {
+                        //获取结果
+                        HessianResult retrunr = _HessianProxyAsync.EndInvoke(asyresult);
+                        HessianHelper.DecryptHessianResult(ref retrunr);
+                        if (retrunr != null)
+                        {
+                            if (retrunr.result == "000000")
+                            {
+                                MyHessianResult result = JsonConvert.DeserializeObject<MyHessianResult>(retrunr.body);
+                                if (result.success)
+                                {
+                                    FindSortitionApplyList_Result1 result1 = JsonConvert.DeserializeObject<FindSortitionApplyList_Result1>(result.payload.ToString());
+                                    this.dataGridView1.DataSource = null;
+                                    this.dataGridView1.DataSource = result1.rows;
+
+                                    if (sender != null)
+                                    {
+                                        //设置分页
+                                        this._PageCtlModel.totalItem = result1.total;
+                                        if (this._PageCtlModel.totalItem % this._PageCtlModel.pageNum == 0)
+                                        {
+                                            this._PageCtlModel.pageSum = (this._PageCtlModel.totalItem / this._PageCtlModel.pageNum);
+                                        }
+                                        else
+                                        {
+                                            this._PageCtlModel.pageSum = (this._PageCtlModel.totalItem / this._PageCtlModel.pageNum) + 1;
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    MessageBox.Show(result.message);
+                                }
+                            }
+                            else
+                            {
+                                MessageBox.Show(retrunr.msg);
+                            }
+                        }
+                        else
+                        {
+                            MessageBox.Show("获取数据失败");
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        CALNOBEXException.WriteException(ex);
+                    }
+                };
+                //异步操作
+                AsyncCallback asyResultFunction = delegate(IAsyncResult asyResult)
+                {
+                    try
+                    {
+                        this.BeginInvoke(resultFunction, new object[] { asyResult });
+                    }
+                    catch (Exception ex)
+                    {
+                        CALNOBEXException.WriteException(ex);
+                    }
+                };
+                _HessianProxyAsync.BeginInvoke(_HessianCommand, asyResultFunction, null);
+            }
+            catch (Exception ex)
+            {
+                CALNOBEXException.WriteException(ex);
+            }
+        }
+
+        //入库申请
+        private void dataGridView1_CellClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
+            string value = Convert.ToString(dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
+            if (value == "入库申请")
+            {
+                string id = Convert.ToString(dataGridView1.Rows[e.RowIndex].Cells[0].Value);
+                try
+                {
+                    //设置查询参数
+                    FindDrawResult_Send send = new FindDrawResult_Send();
+                    send.aId = id;
+                    send.userName = MainForm._CommonData._LoginResult.payload.userName;
+                    HessianCommand _HessianCommand = new HessianCommand();
+                    _HessianCommand.command = HessianRequestComand.ValidateCertno;
+                    _HessianCommand.commandJson = DESCryp.Encrypt(JsonConvert.SerializeObject(send), DESCryp.key);
+                    HessianProxyAsync _HessianProxyAsync = new HessianProxyAsync(HessianHelper.GetHessianHelper().HessianProxySync);
+                    //回调函数
+                    Action<IAsyncResult> resultFunction = delegate(IAsyncResult asyresult)
+                    {
+                        try
+                        {
+                            //获取结果
+                            HessianResult retrunr = _HessianProxyAsync.EndInvoke(asyresult);
+                            HessianHelper.DecryptHessianResult(ref retrunr);
+                            if (retrunr != null)
+                            {
+                                if (retrunr.result == "000000")
+                                {
+                                    MyHessianResult result = JsonConvert.DeserializeObject<MyHessianResult>(retrunr.body);
+                                    if (result.success)
+                                    {
+                                        CreateSignWin win = new CreateSignWin(send);
+                                        win.ShowDialog();
+                                    }
+                                    else
+                                    {
+                                        MessageBox.Show(result.message);
+                                    }
+                                }
+                                else
+                                {
+                                    MessageBox.Show(retrunr.msg);
+                                }
+                            }
+                            else
+                            {
+                                MessageBox.Show("获取数据失败");
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            CALNOBEXException.WriteException(ex);
+                        }
+                    };
+                    //异步操作
+                    AsyncCallback asyResultFunction = delegate(IAsyncResult asyResult)
+                    {
+                        try
+                        {
+                            this.BeginInvoke(resultFunction, new object[] { asyResult });
+                        }
+                        catch (Exception ex)
+                        {
+                            CALNOBEXException.WriteException(ex);
+                        }
+                    };
+                    _HessianProxyAsync.BeginInvoke(_HessianCommand, asyResultFunction, null);
+                }
+                catch (Exception ex)
+                {
+                    CALNOBEXException.WriteException(ex);
+                }
+            }
+        }
+
+        //分页
+        private void PageImlp(string name, string type)
+        {
+            try
+            {
+                bool isok;
+                //进行分页相关操作
+                GridPageCtrl.PageImlp(ref _PageCtlModel, name, type, out isok);
+
+                if (isok)
+                {
+                    //查询数据
+                    button1_Click(null, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                CALNOBEXException.WriteException(ex);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            DataGridViewCellStyle headerStyle = new DataGridViewCellStyle();
+            DataGridViewCellStyle cellStyle = new DataGridViewCellStyle();
+            PageCtlModel pageCtlModel1 = new PageCtlModel();
+            this.panel1 = new Panel();
+            this.label1 = new Label();
+            this.label2 = new Label();
+            this.panel2 = new Panel();
+            this.dataGridView1 = new DataGridView();
+            this.ID = new DataGridViewTextBoxColumn();
+            this.name = new DataGridViewTextBoxColumn();
+            this.tradeNum = new DataGridViewTextBoxColumn();
+            this.signNum = new DataGridViewTextBoxColumn();
+            this.goodsNum = new DataGridViewTextBoxColumn();
+            this.personSignNum = new DataGridViewTextBoxColumn();
+            this.Column1 = new DataGridViewButtonColumn();
+            this.gridPageCtrl1 = new GridPageCtrl();
+            this.panel1.SuspendLayout();
+            this.panel2.SuspendLayout();
+            ((ISupportInitialize)(this.dataGridView1)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // panel1
+            // 
+            this.panel1.BackColor = SystemColors.Control;
+            this.panel1.Controls.Add(this.label1);
+            this.panel1.Controls.Add(this.label2);
+            this.panel1.Dock = DockStyle.Bottom;
+            this.panel1.Location = new Point(0, 280);
+            this.panel1.Margin = new Padding(5);
+            this.panel1.Name = "panel1";
+            this.panel1.Size = new Size(932, 29);
+            this.panel1.TabIndex = 5;
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Dock = DockStyle.Top;
+            this.label1.ForeColor = Color.Red;
+            this.label1.Location = new Point(0, 0);
+            this.label1.Margin = new Padding(2);
+            this.label1.Name = "label1";
+            this.label1.Size = new Size(947, 12);
+            this.label1.TabIndex = 4;
+            this.label1.Text = "重要声明:本次活动申请当日用户交易帐户中持有资金和邮币价值（按当日挂牌价计算）总和达到人民币20,000元方可参与标准入库申请及摇号，未满足上述条件的用户申请无效，";
+            // 
+            // label2
+            // 
+            this.label2.AutoSize = true;
+            this.label2.Dock = DockStyle.Bottom;
+            this.label2.ForeColor = Color.Red;
+            this.label2.Location = new Point(0, 17);
+            this.label2.Margin = new Padding(2);
+            this.label2.Name = "label2";
+            this.label2.Size = new Size(365, 12);
+            this.label2.TabIndex = 5;
+            this.label2.Text = "金马甲邮币交易平台有权在不通知情况下取消不合条件的账户申请。";
+            // 
+            // panel2
+            // 
+            this.panel2.Controls.Add(this.dataGridView1);
+            this.panel2.Controls.Add(this.gridPageCtrl1);
+            this.panel2.Dock = DockStyle.Fill;
+            this.panel2.Location = new Point(0, 0);
+            this.panel2.Margin = new Padding(5);
+            this.panel2.Name = "panel2";
+            this.panel2.Size = new Size(932, 280);
+            this.panel2.TabIndex = 6;
+            // 
+            // dataGridView1
+            // 
+            this.dataGridView1.AllowUserToAddRows = false;
+            this.dataGridView1.AllowUserToDeleteRows = false;
+            this.dataGridView1.AllowUserToResizeRows = false;
+            this.dataGridView1.BackgroundColor = Color.White;
+            headerStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+            headerStyle.BackColor = SystemColors.Control;
+            headerStyle.Font = new Font("宋体", 9F);
+            headerStyle.ForeColor = SystemColors.WindowText;
+            headerStyle.SelectionBackColor = SystemColors.Highlight;
+            headerStyle.SelectionForeColor = SystemColors.HighlightText;
+            headerStyle.WrapMode = DataGridViewTriState.True;
+            this.dataGridView1.ColumnHeadersDefaultCellStyle = headerStyle;
+            this.dataGridView1.ColumnHeadersHeight = 24;
+            this.dataGridView1.Columns.AddRange(new DataGridViewColumn[] {
+            this.ID,
+            this.name,
+            this.tradeNum,
+            this.signNum,
+            this.goodsNum,
+            this.personSignNum,
+            this.Column1});
+            cellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+            cellStyle.BackColor = SystemColors.Window;
+            cellStyle.Font = new Font("宋体", 9F);
+            cellStyle.ForeColor = SystemColors.ControlText;
+            cellStyle.SelectionBackColor = SystemColors.Highlight;
+            cellStyle.SelectionForeColor = SystemColors.HighlightText;
+            cellStyle.WrapMode = DataGridViewTriState.False;
+            this.dataGridView1.DefaultCellStyle = cellStyle;
+            this.dataGridView1.Dock = DockStyle.Fill;
+            this.dataGridView1.EnableHeadersVisualStyles = false;
+            this.dataGridView1.Location = new Point(0, 0);
+            this.dataGridView1.Margin = new Padding(2);
+            this.dataGridView1.MultiSelect = false;
+            this.dataGridView1.Name = "dataGridView1";
+            this.dataGridView1.ReadOnly = true;
+            this.dataGridView1.RowHeadersWidth = 4;
+            this.dataGridView1.RowTemplate.Height = 23;
+            this.dataGridView1.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            this.dataGridView1.Size = new Size(932, 251);
+            this.dataGridView1.TabIndex = 4;
+            this.dataGridView1.CellContentClick += new DataGridViewCellEventHandler(this.dataGridView1_CellClick);
+            // 
+            // ID
+            // 
+            this.ID.DataPropertyName = "id";
+            this.ID.HeaderText = "ID";
+            this.ID.Name = "ID";
+            this.ID.ReadOnly = true;
+            this.ID.Visible = false;
+            // 
+            // name
+            // 
+            this.name.DataPropertyName = "name";
+            this.name.HeaderText = "活动名称";
+            this.name.Name = "name";
+            this.name.ReadOnly = true;
+            this.name.Width = 350;
+            // 
+            // tradeNum
+            // 
+            this.tradeNum.DataPropertyName = "_tradeNum";
+            this.tradeNum.HeaderText = "标准入库总量";
+            this.tradeNum.Name = "tradeNum";
+            this.tradeNum.ReadOnly = true;
+            // 
+            // signNum
+            // 
+            this.signNum.DataPropertyName = "_signNum";
+            this.signNum.HeaderText = "总入库签数";
+            this.signNum.Name = "signNum";
+            this.signNum.ReadOnly = true;
+            // 
+            // goodsNum
+            // 
+            this.goodsNum.DataPropertyName = "_goodsNum";
+            this.goodsNum.HeaderText = "每签可入库数量";
+            this.goodsNum.Name = "goodsNum";
+            this.goodsNum.ReadOnly = true;
+            // 
+            // personSignNum
+            // 
+            this.personSignNum.DataPropertyName = "_personSignNum";
+            this.personSignNum.HeaderText = "可申请总签数";
+            this.personSignNum.Name = "personSignNum";
+            this.personSignNum.ReadOnly = true;
+            // 
+            // Column1
+            // 
+            this.Column1.HeaderText = "操作";
+            this.Column1.Name = "Column1";
+            this.Column1.ReadOnly = true;
+            this.Column1.Text = "入库申请";
+            this.Column1.UseColumnTextForButtonValue = true;
+            // 
+            // gridPageCtrl1
+            // 
+            pageCtlModel1.pageNow = 0;
+            pageCtlModel1.pageNum = 20;
+            pageCtlModel1.pageSum = 0;
+            pageCtlModel1.totalItem = 0;
+            this.gridPageCtrl1._PageCtlModel = pageCtlModel1;
+            this.gridPageCtrl1.Dock = DockStyle.Bottom;
+            this.gridPageCtrl1.Location = new Point(0, 251);
+            this.gridPageCtrl1.Margin = new Padding(2, 2, 2, 2);
+            this.gridPageCtrl1.Name = "gridPageCtrl1";
+            this.gridPageCtrl1.Size = new Size(932, 29);
+            this.gridPageCtrl1.TabIndex = 3;
+            // 
+            // StoreApplyList
+            // 
+            this.AutoScaleDimensions = new SizeF(6F, 12F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.Controls.Add(this.panel2);
+            this.Controls.Add(this.panel1);
+            this.Margin = new Padding(2);
+            this.Name = "StoreApplyList";
+            this.Size = new Size(932, 309);
+            this.panel1.ResumeLayout(false);
+            this.panel1.PerformLayout();
+            this.panel2.ResumeLayout(false);
+            ((ISupportInitialize)(this.dataGridView1)).EndInit();
+            this.ResumeLayout(false);
+        }
+    }
+}
