@@ -74,10 +74,10 @@ namespace TradingSysUI
                             treeView1.SelectedNode = treeView1.Nodes[1];
                             break;
                         case "TradingSysUI.View.DealWin.TodayDealCtrl":
-                            treeView1.SelectedNode = treeView1.Nodes[4].Nodes[1];
+                            treeView1.SelectedNode = treeView1.Nodes[3].Nodes[1];
                             break;
                         case "TradingSysUI.View.ChiCangWin.ChiCangCtrl":
-                            treeView1.SelectedNode = treeView1.Nodes[4].Nodes[0];
+                            treeView1.SelectedNode = treeView1.Nodes[3].Nodes[0];
                             break;
                     }
                 }
@@ -1148,6 +1148,10 @@ namespace TradingSysUI
                 TreeNode a511 = new TreeNode("认购结果查询");
                 TreeNode a5 = new TreeNode("认购", 6, 6, new TreeNode[] { a51, a511 });
 
+                TreeNode a61 = new TreeNode("入库申请");
+                TreeNode a611 = new TreeNode("入库结果查询");
+                TreeNode a6 = new TreeNode("入库", 6, 6, new TreeNode[] { a61, a611 });
+
                 TreeNode a7 = new TreeNode("讨论区", 0, 0);
                 TreeNode a71 = new TreeNode("修改用户信息", 7, 7);
                 TreeNode a81 = new TreeNode("修改密码", 8, 8);
@@ -1173,6 +1177,8 @@ namespace TradingSysUI
                 a4213.Tag = "TradingSysUI.View.MoneyWin.HistoryMoneyCtrl";
                 a51.Tag = "TradingSysUI.View.SubscribeWin.Sub_ActiveListCtrl_Tea";
                 a511.Tag = "TradingSysUI.View.SubscribeWin.Sub_ActiveList_Apply_BuyCtrl_Tea";
+                a61.Tag = "TradingSysUI.View.ruku.StoreApplyList";
+                a611.Tag = "TradingSysUI.View.ruku.StoreResultList";
                 a7.ImageIndex = 14;
                 a7.Tag = "TradingSysUI.View.BBS.BBS_MainPage";
                 a71.Tag = "TradingSysUI.View.SystemWin.userinfo.ModifyUserInfo";
@@ -1181,7 +1187,7 @@ namespace TradingSysUI
                 a912.Tag = "TradingSysUI.View.SystemWin.ApplyBusinessCtrl";
                 a913.Tag = "TradingSysUI.View.SystemWin.ApplyBusinessAddCtrl";
 
-                this.treeView1.Nodes.AddRange(new TreeNode[] { a1, a2,a3, a41,a421,a5, a71, a81, a91 });
+                this.treeView1.Nodes.AddRange(new TreeNode[] { a1, a2,a3, a41,a421,a5, a6, a71, a81, a91 });
                 #region 根据系统配置设置提货节点
                 if (Global._SysProperty.SysType.Equals("mc"))
                 {

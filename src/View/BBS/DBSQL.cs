@@ -23,7 +23,7 @@ namespace TradingSysUI.View.BBS
             }
             catch (Exception exception)
             {
-                ENNException.WriteException(exception);
+                CALNOBEXException.WriteException(exception);
             }
             return flag;
         }
@@ -57,7 +57,7 @@ namespace TradingSysUI.View.BBS
             }
             catch (Exception exception)
             {
-                ENNException.WriteException(exception);
+                CALNOBEXException.WriteException(exception);
             }
             return flag;
         }
@@ -112,7 +112,7 @@ namespace TradingSysUI.View.BBS
             }
             catch (Exception exception)
             {
-                ENNException.WriteException(exception);
+                CALNOBEXException.WriteException(exception);
             }
             return flag;
         }
@@ -154,7 +154,7 @@ namespace TradingSysUI.View.BBS
             }
             catch (Exception exception)
             {
-                ENNException.WriteException(exception);
+                CALNOBEXException.WriteException(exception);
             }
             return flag;
         }
@@ -304,7 +304,7 @@ namespace TradingSysUI.View.BBS
             }
             catch (Exception exception)
             {
-                ENNException.WriteException(exception);
+                CALNOBEXException.WriteException(exception);
             }
             return flag;
         }

@@ -4,7 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using TradingSysUI.Model;
 using TradingSysUI.Helper;
-using com.netpat.csClientService.entity;
+using com.valtetix.csClientService.entity;
 using Newtonsoft.Json;
 using AppException;
 using TradingSysUI.definition;
@@ -148,7 +148,7 @@ namespace TradingSysUI.View.TiHuoWin_YZ
                             }
                             catch (Exception ex)
                             {
-                                ENNException.WriteException(ex);
+                                CALNOBEXException.WriteException(ex);
                             }
                         });
                         // The callback runs on a worker thread. BeginInvoke marshals the result
@@ -164,7 +164,7 @@ namespace TradingSysUI.View.TiHuoWin_YZ
                             }
                             catch (Exception ex)
                             {
-                                ENNException.WriteException(ex);
+                                CALNOBEXException.WriteException(ex);
                             }
                         });
 
@@ -175,7 +175,7 @@ namespace TradingSysUI.View.TiHuoWin_YZ
                 }
                 catch (Exception ex)
                 {
-                    ENNException.WriteException(ex);
+                    CALNOBEXException.WriteException(ex);
                 }
             }
         }

@@ -64,6 +64,7 @@ namespace TradingSysUI.View.hangqing
             this.drawingCanvas1._PartsCount = 3;
             this.drawingCanvas1._period = StockTech.KlineDataPeriod.min1;
             this.drawingCanvas1.BackColor = System.Drawing.Color.Black;
+            this.drawingCanvas1.ContextMenuStrip = this.contextMenuStrip1;
             this.drawingCanvas1.Cursor = System.Windows.Forms.Cursors.Arrow;
             this.drawingCanvas1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.drawingCanvas1.Location = new System.Drawing.Point(8, 4);

@@ -137,7 +137,7 @@ namespace TradingSysUI.View.ruku
                 if (isok)
                 {
                     //查询数据
-                    button1_Click(null, null);
+                    button1_Click(this, null);
                 }
             }
             catch (Exception ex)

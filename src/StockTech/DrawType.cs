@@ -1,0 +1,13 @@
+namespace StockTech
+{
+    /// <summary>
+    /// What one part of the DrawingCanvas shows.
+    /// </summary>
+    public enum DrawType
+    {
+        KLine,
+        VOL,
+        MACD,
+        KDJ
+    }
+}
