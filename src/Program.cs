@@ -13,7 +13,7 @@ namespace TradingSysUI
     static class Program
     {
         public static string StartupPath =
-             Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+             AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
         public static string SysVersion = "1.0.0.1";
         public static sohu_ip_info MyIpInfo = null;
  #region hqdata   

@@ -206,15 +206,31 @@ namespace TradeServer
         public List<object> Bars(Item it, string period)
         {
             if (!Periods.Contains(period)) return null;
-            return Deals.Where(x => x.PackId == it.id).GroupBy(x => BarStart(x.Time, period)).OrderBy(g => g.Key).Select(g =>
+            var groups = Deals.Where(x => x.PackId == it.id).GroupBy(x => BarStart(x.Time, period)).ToDictionary(g => g.Key, g => g.ToList());
+            var starts = groups.Keys.ToList();
+            if (period == "m1")
             {
+                // As on a quote server, the minute line has a bar for every trading minute of today
+                // up to the latest deal; a minute without deals repeats the last price.
+                DateTime last = starts.Where(t => t.Date == DateTime.Today).DefaultIfEmpty().Max();
+                for (DateTime t = DateTime.Today.AddHours(9.5); t <= last; t = t.AddMinutes(1))
+                    if ((t.TimeOfDay < new TimeSpan(11, 30, 0) || t.Hour >= 13) && !groups.ContainsKey(t)) starts.Add(t);
+            }
+            decimal close = it.listedPrice;
+            return starts.OrderBy(t => t).Select(t =>
+            {
+                List<Deal> g;
+                groups.TryGetValue(t, out g);
+                g = g ?? new List<Deal>();
                 int amount = g.Sum(x => x.Amount);
                 decimal money = g.Sum(x => x.Money);
+                decimal open = g.Count > 0 ? g.First().Price : close;
+                close = g.Count > 0 ? g.Last().Price : close;
                 return (object)new
                 {
-                    tradeDate = Ms(g.Key), packId = it.id, packCode = it.code, catalogId,
-                    openPrice = g.First().Price, highPrice = g.Max(x => x.Price), lowPrice = g.Min(x => x.Price),
-                    closePrice = g.Last().Price, totalAmount = amount, totalMoney = money,
+                    tradeDate = Ms(t), packId = it.id, packCode = it.code, catalogId,
+                    openPrice = open, highPrice = g.Count > 0 ? g.Max(x => x.Price) : close, lowPrice = g.Count > 0 ? g.Min(x => x.Price) : close,
+                    closePrice = close, totalAmount = amount, totalMoney = money,
                     balancePrice = amount == 0 ? 0.0 : (double)(money / amount), reserveCount = it.stock
                 };
             }).ToList();
