@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using TradingSysUI.Model;
 using Xunit;
@@ -71,6 +72,20 @@ namespace TradingSysUI.Tests
             Assert.False(form.IsDisposed);
             Assert.Empty(MainForm._CommonData.list_LoginResult);
             form.Close();
+        }
+
+        [Fact]
+        public void Exit_LogsOutEveryLoggedInAccount()
+        {
+            TestHost.Login("zhangsan", "123456");
+            TestHost.Login("lisi", "654321", "1");
+            TestHost.Server.LoggedOut.Clear();
+
+            // Program.Main runs this on Application.ApplicationExit.
+            typeof(MainForm).Assembly.GetType("TradingSysUI.Program").GetMethod("LogOut", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+
+            Assert.True(TestHost.Pump(() => TestHost.Server.LoggedOut.Count == 2));
+            Assert.Equal(new[] { "lisi", "zhangsan" }, TestHost.Server.LoggedOut.OrderBy(u => u));
         }
     }
 }
