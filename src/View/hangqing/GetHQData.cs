@@ -464,9 +464,8 @@ namespace TradingSysUI.View.hangqing
                 // Only bars stamped after today's midnight belong to today's intraday chart;
                 // beginindex is the first such bar.
                 var nowdate = DateTimeHelper.ConvertDateTimeInt(DateTime.Now.Date);
-                // If no bar is after midnight, beginindex stays 0 and the whole list is laid out
-                // from the start.
-                int beginindex = 0;
+                // If no bar is after midnight, nothing has traded today and every slot stays empty.
+                int beginindex = klienHiData.Count;
                 for (int i = 0; i < klienHiData.Count; i++)
                 {
                     if (Convert.ToInt64(klienHiData[i].tradeDate) > nowdate)

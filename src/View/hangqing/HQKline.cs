@@ -178,7 +178,7 @@ namespace TradingSysUI.View.hangqing
         public bool _IsFenShi
         {
             get { return IsFenShi; }
-            set { IsFenShi = value; }
+            set { IsFenShi = value; drawingCanvas1.ContextMenuStrip = value ? contextMenuStrip2 : contextMenuStrip1; }
         }
 
         public HQKline()
@@ -312,7 +312,7 @@ namespace TradingSysUI.View.hangqing
 
         private void toolStripMenuItem8_Click(object sender, EventArgs e)
         {
-
+            toolStripMenuItem7_Click(sender, e);
         }
 
         private void toolStripMenuItem15_Click(object sender, EventArgs e)
