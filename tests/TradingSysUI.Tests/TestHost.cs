@@ -101,8 +101,9 @@ namespace TradingSysUI.Tests
         {
             LoginForm form = new LoginForm(type);
             form.Show();
+            int messages = Messages.Count;
             Fill(form, user, password);
-            Pump(() => form.nJudge == 1 || Messages.Count > 0);
+            Pump(() => form.nJudge == 1 || Messages.Count > messages);
             return form;
         }
 

@@ -39,8 +39,8 @@ namespace TradingSysUI.View.ruku
             //初始化分页控件
             _PageCtlModel = gridPageCtrl1._PageCtlModel;
             gridPageCtrl1._BTClick += PageImlp;
-            //查询数据
-            PageImlp("first", "");
+            //查询数据（页面有窗口句柄之后，因为结果用 BeginInvoke 回到界面线程）
+            this.Load += (s, e) => PageImlp("first", "");
         }
 
         //查询点击
