@@ -103,7 +103,7 @@ namespace TradingSysUI
                     str = str.Substring(0, str.Length - 1);
                     hsCom.commandJson = DESCryp.Encrypt(str, DESCryp.key);
                     HessianProxyAsync proxy = new HessianProxyAsync(HessianHelper.GetHessianHelper().HessianProxySync);
-                    proxy.BeginInvoke(hsCom, null, null);
+                    proxy.BeginInvoke(hsCom, null, null).AsyncWaitHandle.WaitOne(5000);//程序退出前等待登出送达
                 }
        
             }

@@ -81,10 +81,10 @@ namespace TradingSysUI.Tests
             TestHost.Login("lisi", "654321", "1");
             TestHost.Server.LoggedOut.Clear();
 
-            // Program.Main runs this on Application.ApplicationExit.
+            // Program.Main runs this on Application.ApplicationExit; the process ends right after
+            // it, so the service must have the logout by the time it returns.
             typeof(MainForm).Assembly.GetType("TradingSysUI.Program").GetMethod("LogOut", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
 
-            Assert.True(TestHost.Pump(() => TestHost.Server.LoggedOut.Count == 2));
             Assert.Equal(new[] { "lisi", "zhangsan" }, TestHost.Server.LoggedOut.OrderBy(u => u));
         }
     }
