@@ -12,6 +12,7 @@ using Newtonsoft.Json.Linq;
 using StockTech;
 using TradingSysUI.Helper;
 using TradingSysUI.View.hangqing;
+using TradingSysUI.Model;
 using Xunit;
 
 namespace TradingSysUI.Tests
@@ -99,6 +100,10 @@ namespace TradingSysUI.Tests
                 Assert.True(kline.Visible && !grid.Visible);
                 Assert.Equal("1", kline._PackID);
                 Assert.Equal("1", MainForm._CommonData._Tradepanel_HQ.PackID);
+                // The depth panel takes the chosen item's book and statistics from the quote table.
+                Tradepanel_BuySell hq = MainForm._CommonData._Tradepanel_HQ;
+                Assert.True(TestHost.Pump(() => hq.S_price1 == "10.90"), "the depth panel was not filled");
+                Assert.Equal("-4.11%", hq.Weibi);                              // (35 − 38) / 73
 
                 // Daily bars of days -3..0; today's bar: open 10.40, high 10.80, low 10.40, close 10.60.
                 PriceList day = Chart(kline);

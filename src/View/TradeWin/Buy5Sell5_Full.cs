@@ -64,6 +64,10 @@ namespace TradingSysUI.View.TradeWin
         {
             if (Visible)
             {
+                //从行情表取当前商品的五档与统计，选中商品后不必等下一次行情下载
+                Tradepanel_BuySell tp = MainForm._CommonData._Tradepanel_HQ;
+                if (tp.PackID != "0")
+                    MainForm._CommonData.UpdateTradepanel_BuySell_HQ(tp, tp.PackID);
                 Invalidate();
             }
         }
