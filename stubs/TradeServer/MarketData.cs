@@ -32,6 +32,10 @@ namespace TradeServer
         public string id, name;
         public int tradeNum, signNum, goodsNum, personSignNum;
         public bool open;
+        /// <summary>Minutes after the server started at which applications close; 0: "open" alone decides.</summary>
+        public int closeAfterMinutes;
+        public bool IsOpen { get { return open && (closeAfterMinutes == 0 || DateTime.Now < Started.AddMinutes(closeAfterMinutes)); } }
+        public static readonly DateTime Started = DateTime.Now;
         public List<Application> applications = new List<Application>();
         [JsonIgnore] public List<Lot> Lots = new List<Lot>();
         /// <summary>Winning lot numbers once drawn; null before the draw.</summary>

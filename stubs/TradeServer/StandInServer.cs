@@ -56,7 +56,8 @@
 //                 time optional ("09:00")
 //     "activities":[{"id": "A1", "name": "...", "tradeNum": 1000, "signNum": 10, "goodsNum": 100,
 //                   "personSignNum": 5, "open": true, "applications": [{"userName": "x", "lots": 2}]}],
-//                 applications (optional): lots applied for before the server started; lots
+//                 closeAfterMinutes (optional): applications close that many minutes after the
+//                 server started; applications (optional): lots applied for before it started; lots
 //                 are numbered "{id}-{n}" in order of application (these first, then CreateSign's)
 //     "pickups":  [{"id": "P1", "pools": {"49": [{"zsbh": "...", "yzm": "...", "zl": "..."}], ...}}]
 //   }
@@ -471,7 +472,7 @@ namespace TradeServer
             User u = UserOf(r, "userName");
             Activity a = ActivityOf(r);
             if (a == null) return Refuse("入库活动不存在");
-            if (!a.open) return Refuse("该入库活动已结束");
+            if (!a.IsOpen) return Refuse("该入库活动已结束");
             decimal total = u.balance + Data.holdings.Where(h => h.userName == u.userName)
                 .Sum(h => h.totalAmount * (Data.ItemById(h.packId)?.listedPrice ?? 0m));
             if (total < ApplyThreshold)
@@ -485,7 +486,7 @@ namespace TradeServer
             User u = UserOf(r, "userName");
             Activity a = ActivityOf(r);
             if (a == null) return Refuse("入库活动不存在");
-            if (!a.open) return Refuse("该入库活动已结束，不能申请");
+            if (!a.IsOpen) return Refuse("该入库活动已结束，不能申请");
             if (a.Winners != null) return Refuse("该入库活动已摇号，不能申请");
             int n;
             if (!int.TryParse(Field(r, "signNum"), out n) || n < 1) return Refuse("申请签数须为不小于1的整数");
@@ -504,7 +505,7 @@ namespace TradeServer
 
         private object Activities(JObject r, bool open)
         {
-            return Listing(Data.activities.Where(a => a.open == open).Select(a => new
+            return Listing(Data.activities.Where(a => a.IsOpen == open).Select(a => new
             {
                 id = a.id, name = a.name, _tradeNum = a.tradeNum, _signNum = a.signNum, _goodsNum = a.goodsNum, _personSignNum = a.personSignNum
             }), r);
