@@ -39,6 +39,8 @@ namespace TradingSysUI
             comboBox1.Items.AddRange(Program.hqperiod);
             comboBox1.SelectedItem = "d";
             hqKline1._BTClick = HQKline_BTClick;
+            //Mono 的替代字体比设计时宽，交易帐户框会被挤出工具条，放宽一些
+            tradePanel1.Controls.Find("flowLayoutPanel2", true)[0].Width += 60;
             _HQ_Club_Json = new HQ_Club_Json();
             _HQ_Club_Json._AlarmEventHandler += HQ_Alarm;
         }
