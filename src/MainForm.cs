@@ -252,7 +252,6 @@ namespace TradingSysUI
             this.hqKline1.Dock = DockStyle.Fill;
             this.hqKline1.Name = "hqKline1";
             this.hqKline1.Visible = false;
-            this.hqKline1.MouseWheel += new MouseEventHandler(this.hqKline1_MouseWheel);
             this.hqKline1.drawingCanvas1.MouseWheel += new MouseEventHandler(this.hqKline1_MouseWheel);
             // 
             // tradePanel1

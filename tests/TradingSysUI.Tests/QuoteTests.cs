@@ -163,6 +163,10 @@ namespace TradingSysUI.Tests
                 Press(form, Keys.PageDown);
                 Assert.Equal(0, kline._SelectRowIndex);
                 Assert.Equal(4, Chart(kline).Length);
+                // One notch of the wheel down over the chart moves one item on.
+                typeof(Control).GetMethod("OnMouseWheel", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(kline.drawingCanvas1, new object[] { new MouseEventArgs(MouseButtons.None, 0, 10, 10, -120) });
+                Assert.Equal(1, kline._SelectRowIndex);
 
                 Press(form, Keys.F10);
                 TestHost.Field<ToolStripMenuItem>(kline, "toolStripMenuItem7").PerformClick();
