@@ -105,10 +105,6 @@ namespace TradingSysUI.View.ruku
                 {
                     try
                     {
-                        if (this.IsDisposed || !this.IsHandleCreated)
-                        {
-                            return;
-                        }
                         this.BeginInvoke(resultFunction, new object[] { asyResult });
                     }
                     catch (Exception ex)
@@ -187,10 +183,6 @@ namespace TradingSysUI.View.ruku
                 {
                     try
                     {
-                        if (this.IsDisposed || !this.IsHandleCreated)
-                        {
-                            return;
-                        }
                         this.BeginInvoke(resultFunction, new object[] { asyResult });
                     }
                     catch (Exception ex)

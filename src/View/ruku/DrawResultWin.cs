@@ -103,10 +103,6 @@ namespace TradingSysUI.View.ruku
                 {
                     try
                     {
-                        if (this.IsDisposed || !this.IsHandleCreated)
-                        {
-                            return;
-                        }
                         this.BeginInvoke(resultFunction, new object[] { asyResult });
                     }
                     catch (Exception ex)
