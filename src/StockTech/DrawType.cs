@@ -8,6 +8,12 @@ namespace StockTech
         KLine,
         VOL,
         MACD,
-        KDJ
+        KDJ,
+        AD,
+        BOLL,
+        CCI,
+        MFI,
+        OBV,
+        ROC
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace StockTech
@@ -191,20 +192,17 @@ namespace StockTech
             {
                 g.DrawRectangle(frame, r.X, r.Y, r.Width, r.Height);
             }
-            DrawLegend(g, r, type, last);
+            string[] names, keys;
+            Color[] colors;
+            Lines(type, out names, out keys, out colors);
+            bool big = type == DrawType.VOL || type == DrawType.AD || type == DrawType.OBV;
+            DrawLegend(g, r, last, names, keys, colors, big);
 
             // Values are scaled into the part below its legend line.
             RectangleF plot = new RectangleF(r.X, r.Y + LegendHeight, r.Width, r.Height - LegendHeight - 3);
-            string[] keys;
-            switch (type)
-            {
-                case DrawType.VOL: keys = new[] { "vol" }; break;
-                case DrawType.MACD: keys = new[] { "emaDiff", "dea", "macdDiff" }; break;
-                case DrawType.KDJ: keys = new[] { "kdj_k", "kdj_d", "kdj_j" }; break;
-                default: keys = new[] { "open", "high", "low", "close", "ma5", "ma10", "ma20", "ma30" }; break;
-            }
+            string[] range = type == DrawType.KLine ? new[] { "open", "high", "low", "close" }.Concat(keys).ToArray() : keys;
             double min, max;
-            if (!Range(keys, first, last, out min, out max) || plot.Height < 4)
+            if (!Range(range, first, last, out min, out max) || plot.Height < 4)
             {
                 return;
             }
@@ -225,54 +223,50 @@ namespace StockTech
             }
             Func<double, float> yOf = v => (float)(plot.Bottom - (v - min) / (max - min) * plot.Height);
 
-            DrawScale(g, r, plot, type == DrawType.KLine ? 4 : 2, min, max, type == DrawType.VOL);
+            DrawScale(g, r, plot, type == DrawType.KLine ? 4 : 2, min, max, big);
 
-            switch (type)
+            if (type == DrawType.VOL)
             {
-                case DrawType.VOL:
-                    DrawVolume(g, first, last, xOf, yOf);
-                    break;
-                case DrawType.MACD:
-                    using (Pen zero = new Pen(Color.Gray))
+                DrawVolume(g, first, last, xOf, yOf);
+                return;
+            }
+            if (type == DrawType.KLine)
+            {
+                DrawCandles(g, first, last, xOf, yOf);
+            }
+            if (type == DrawType.MACD)
+            {
+                using (Pen zero = new Pen(Color.Gray))
+                {
+                    g.DrawLine(zero, plot.Left, yOf(0), plot.Right, yOf(0));
+                }
+                double[] bars = Series("macdDiff");
+                for (int i = first; i <= last; i++)
+                {
+                    double v = Value(bars, i);
+                    if (!double.IsNaN(v))
                     {
-                        g.DrawLine(zero, plot.Left, yOf(0), plot.Right, yOf(0));
-                    }
-                    double[] bars = Series("macdDiff");
-                    for (int i = first; i <= last; i++)
-                    {
-                        double v = Value(bars, i);
-                        if (!double.IsNaN(v))
+                        using (Pen pen = new Pen(v >= 0 ? UpColor : DownColor))
                         {
-                            using (Pen pen = new Pen(v >= 0 ? UpColor : DownColor))
-                            {
-                                g.DrawLine(pen, xOf(i), yOf(0), xOf(i), yOf(v));
-                            }
+                            g.DrawLine(pen, xOf(i), yOf(0), xOf(i), yOf(v));
                         }
                     }
-                    DrawLine(g, Color.White, Series("emaDiff"), first, last, xOf, yOf);
-                    DrawLine(g, Color.Yellow, Series("dea"), first, last, xOf, yOf);
-                    break;
-                case DrawType.KDJ:
-                    DrawLine(g, Color.White, Series("kdj_k"), first, last, xOf, yOf);
-                    DrawLine(g, Color.Yellow, Series("kdj_d"), first, last, xOf, yOf);
-                    DrawLine(g, Color.Magenta, Series("kdj_j"), first, last, xOf, yOf);
-                    break;
-                default:
-                    DrawCandles(g, first, last, xOf, yOf);
-                    DrawLine(g, Color.White, Series("ma5"), first, last, xOf, yOf);
-                    DrawLine(g, Color.Yellow, Series("ma10"), first, last, xOf, yOf);
-                    DrawLine(g, Color.Magenta, Series("ma20"), first, last, xOf, yOf);
-                    DrawLine(g, Color.DeepSkyBlue, Series("ma30"), first, last, xOf, yOf);
-                    break;
+                }
+            }
+            // Every other series of the part is a line in its legend colour (MACD's bars above).
+            for (int k = 0; k < keys.Length; k++)
+            {
+                if (keys[k] != "macdDiff")
+                {
+                    DrawLine(g, colors[k], Series(keys[k]), first, last, xOf, yOf);
+                }
             }
         }
 
-        // Name of the part and the newest bar's values, in the colours of their lines.
-        private void DrawLegend(Graphics g, RectangleF r, DrawType type, int last)
+        // Legend names, series keys and colours of what a part shows.
+        private static void Lines(DrawType type, out string[] names, out string[] keys, out Color[] colors)
         {
-            string[] names;
-            string[] keys;
-            Color[] colors;
+            colors = new[] { Color.White, Color.Yellow, Color.Magenta, Color.DeepSkyBlue };
             switch (type)
             {
                 case DrawType.VOL:
@@ -283,24 +277,41 @@ namespace StockTech
                 case DrawType.MACD:
                     names = new[] { "MACD(12,26,9) DIF", "DEA", "MACD" };
                     keys = new[] { "emaDiff", "dea", "macdDiff" };
-                    colors = new[] { Color.White, Color.Yellow, Color.Magenta };
                     break;
                 case DrawType.KDJ:
                     names = new[] { "KDJ(9,3,3) K", "D", "J" };
                     keys = new[] { "kdj_k", "kdj_d", "kdj_j" };
-                    colors = new[] { Color.White, Color.Yellow, Color.Magenta };
+                    break;
+                case DrawType.BOLL:
+                    names = new[] { "BOLL(26,2) UP", "MID", "LOW" };
+                    keys = new[] { "Boll(26,2)_Up", "Boll(26,2)_Mid", "Boll(26,2)_Low" };
+                    break;
+                case DrawType.AD:
+                case DrawType.OBV:
+                    names = keys = new[] { type.ToString() };
+                    break;
+                case DrawType.CCI:
+                case DrawType.MFI:
+                    names = keys = new[] { type + "(14)" };
+                    break;
+                case DrawType.ROC:
+                    names = keys = new[] { "ROC(12)" };
                     break;
                 default:
                     names = new[] { "MA5", "MA10", "MA20", "MA30" };
                     keys = new[] { "ma5", "ma10", "ma20", "ma30" };
-                    colors = new[] { Color.White, Color.Yellow, Color.Magenta, Color.DeepSkyBlue };
                     break;
             }
+        }
+
+        // Name of the part and the newest bar's values, in the colours of their lines.
+        private void DrawLegend(Graphics g, RectangleF r, int last, string[] names, string[] keys, Color[] colors, bool big)
+        {
             float x = r.X + 4;
             for (int k = 0; k < keys.Length; k++)
             {
                 double v = Value(Series(keys[k]), last);
-                string text = names[k] + ":" + (double.IsNaN(v) ? "-" : type == DrawType.VOL ? FormatBig(v) : v.ToString("F2"));
+                string text = names[k] + ":" + (double.IsNaN(v) ? "-" : big ? FormatBig(v) : v.ToString("F2"));
                 using (Brush b = new SolidBrush(colors[k]))
                 {
                     g.DrawString(text, Font, b, x, r.Y + 1);

@@ -218,6 +218,39 @@ namespace TradingSysUI.Tests
         }
 
         [Fact]
+        public void IndicatorMenu_PutsTheChosenIndicatorInTheChartsThirdPart()
+        {
+            GetHQData hq = new GetHQData();
+            hq.ReadTXT(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "history.txt"), "1", true, (int)KlineDataPeriod.day, 0);
+            using (HQKline kline = new HQKline())
+            {
+                DrawingCanvas canvas = kline.drawingCanvas1;
+                canvas.LoadData("1", hq._All_Data["1"][(int)KlineDataPeriod.day], KlineDataPeriod.day);
+                // The pixels of the third part: the last quarter of the chart between title (18 px) and dates (16 px).
+                Func<string> third = () =>
+                {
+                    int w = canvas.Width, h = canvas.Height;
+                    using (Bitmap b = new Bitmap(w, h))
+                    {
+                        canvas.DrawToBitmap(b, new Rectangle(0, 0, w, h));
+                        int top = 18 + (h - 34) * 3 / 4 + 1;
+                        return string.Join(",", Enumerable.Range(top, h - 17 - top).SelectMany(y => Enumerable.Range(0, w).Select(x => b.GetPixel(x, y).ToArgb())));
+                    }
+                };
+                string macd = third();
+                Func<string, string> choose = tag =>
+                {
+                    TestHost.Field<ContextMenuStrip>(kline, "contextMenuStrip1").Items.OfType<ToolStripMenuItem>()
+                        .SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => (string)i.Tag == tag).PerformClick();
+                    return third();
+                };
+                string[] others = new[] { "AD", "BOLL", "CCI", "KDJ", "MFI", "OBV", "ROC" }.Select(choose).ToArray();
+                Assert.Equal(8, others.Concat(new[] { macd }).Distinct().Count());
+                Assert.Equal(macd, choose("MACD"));
+            }
+        }
+
+        [Fact]
         public void Intraday_BeforeTheFirstDealOfTheDay_ShowsNoEarlierMinutes()
         {
             // A quote server of its own with item 3, which traded 300 minutes on day -1 and not yet

@@ -317,6 +317,17 @@ namespace TradingSysUI.View.hangqing
 
         private void toolStripMenuItem15_Click(object sender, EventArgs e)
         {
+            try
+            {
+                // The item's Tag names the indicator that the chart's third part shows from now on.
+                ToolStripMenuItem it = sender as ToolStripMenuItem;
+                drawingCanvas1._DrawTypes[2] = (DrawType)Enum.Parse(typeof(DrawType), it.Tag.ToString());
+                drawingCanvas1.AddObj();
+            }
+            catch (Exception ex)
+            {
+                AppException.CALNOBEXException.WriteException(ex);
+            }
         }
 
 
