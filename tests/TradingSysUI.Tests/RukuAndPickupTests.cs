@@ -131,6 +131,9 @@ namespace TradingSysUI.Tests
             Assert.Equal("False 1", Go(m, "last"));
         }
 
+        // The activity name the last picker showed, when its label is tall and wide enough for it.
+        private static string shownName;
+
         /// <summary>Clicks 入库申请 on the activity's row; returns the message shown and the picker's maximum.</summary>
         private static string Apply(DataGridView grid, string id, int lots, out decimal max)
         {
@@ -142,6 +145,8 @@ namespace TradingSysUI.Tests
                 NumericUpDown picker = TestHost.Find<NumericUpDown>(w, "numericUpDown1");
                 TestHost.Pump(() => ok.Enabled);
                 shownMax = picker.Maximum;
+                Label name = TestHost.Find<Label>(w, "lblName");
+                shownName = name.Height >= name.PreferredHeight && name.Width >= name.PreferredWidth ? name.Text : "(cut off)";
                 picker.Value = lots;
                 // A refusal leaves the window open and enables 确定 again: close it then, as a user would.
                 ok.EnabledChanged += (s, e) => { if (ok.Enabled) w.Close(); };
@@ -170,6 +175,7 @@ namespace TradingSysUI.Tests
             TestHost.Login("zhangsan", "123456");
             Assert.Equal("申请成功，共3签", Apply(grid, "A07", 3, out max));
             Assert.Equal(5, max);
+            Assert.Equal("第7期标准入库", shownName);
             // 3 + 3 = 6 > personSignNum 5.
             Assert.Equal("每人最多可申请5签，您已申请3签", Apply(grid, "A07", 3, out max));
 

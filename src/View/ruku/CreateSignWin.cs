@@ -239,7 +239,7 @@ namespace TradingSysUI.View.ruku
             // 
             // lblName
             // 
-            this.lblName.AutoEllipsis = true;
+            this.lblName.AutoSize = true;
             this.lblName.Location = new Point(104, 24);
             this.lblName.Name = "lblName";
             this.lblName.Size = new Size(250, 12);
