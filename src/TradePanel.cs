@@ -1115,6 +1115,7 @@ namespace TradingSysUI
         private void ResetUser()
         {
             this.panel2.Controls.Clear();
+            foreach (UserControl uc in AllWin.Values) uc.Dispose();
             AllWin.Clear();
             CurrentCtrl = null;
             this.treeView1.SelectedNode = null;

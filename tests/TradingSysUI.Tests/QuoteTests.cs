@@ -180,6 +180,75 @@ namespace TradingSysUI.Tests
         }
 
         [Fact]
+        public void QuoteReceiver_GoesOnPastAnItemWithoutAListedPrice_AndItsHeartbeatNoticesASilentServer()
+        {
+            TradeServer.Item first = TestHost.Server.Data.items[0];
+            first.listedPrice = 0;
+            MainForm form = null;
+            try
+            {
+                form = OpenMainForm();
+                // Item 1 traded today but has no listed price: no change or amplitude in per cent,
+                // and item 2, which comes after it, still gets its statistics.
+                DataRow[] rows = MainForm._CommonData.HangQingTable.Select();
+                Assert.Equal(new object[] { 10.6, 0.0, 0.0, "0.00%", "0.00%", 373.0 },
+                    new[] { "最新价", "今日挂牌价", "涨跌值", "涨跌幅", "振幅", "成交总额" }.Select(c => rows[0][c]));
+                Assert.Equal(50.0, rows[1]["今日挂牌价"]);
+
+                // The receiver stops; the heartbeat marks the quote server lost once nothing has come for long.
+                HQ_Club_Json receiver = TestHost.Field<HQ_Club_Json>(form, "_HQ_Club_Json");
+                System.Threading.Thread recv = TestHost.Field<System.Threading.Thread>(receiver, "td_Recv");
+                recv.Abort();
+                recv.Join();
+                Assert.True(TestHost.Pump(() => TestHost.Field<bool>(receiver, "DownLoadOK")));
+                Assert.True(MainForm._CommonData.IsConn_hangqing);
+                typeof(HQ_Club_Json).GetField("lastDevHeartTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(receiver, DateTime.Now.AddDays(-2));
+                Assert.True(TestHost.Pump(() => !MainForm._CommonData.IsConn_hangqing, 3000), "the heartbeat did not notice");
+            }
+            finally
+            {
+                first.listedPrice = 10.00m;
+                form?.Close();
+            }
+        }
+
+        [Fact]
+        public void ChartDownloads_AreKeptForTheItemTheyWereStartedFor_WhenTheChartMovesOn()
+        {
+            MainForm form = OpenMainForm();
+            // Mono finishes WebClient's async downloads on the UI thread; with two connections a
+            // host, the item change's own (synchronous) downloads would wait for them until timeout.
+            ServicePoint host = ServicePointManager.FindServicePoint(new Uri(TestHost.BaseUrl));
+            host.ConnectionLimit = 8;
+            try
+            {
+                HQKline kline = TestHost.Field<HQKline>(form, "hqKline1");
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(TestHost.Find<DataGridView>(form, "dataGridView1"), new object[] { new DataGridViewCellEventArgs(0, 0) });
+                Assert.Equal(4, Chart(kline).Length);
+                // Item 1's cached files go, so that its downloads are seen to land in them. The
+                // answers are handled on the UI thread, so only after the move to item 2.
+                string[] files = { kline.filepath_h, kline.filepath_r };
+                Array.ForEach(files, File.Delete);
+                int done = 0;
+                foreach (string client in new[] { "MyWebClient_h", "MyWebClient_r" })
+                    TestHost.Field<MyWebClient>(kline, client).DownloadDataCompleted += (s, e) => done++;
+                foreach (string tick in new[] { "timer_his_Tick", "timer_real_Tick" })
+                    typeof(HQKline).GetMethod(tick, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(kline, new object[] { null, EventArgs.Empty });
+                Press(form, Keys.PageDown);
+                Assert.True(TestHost.Pump(() => done == 2));
+                Assert.Equal("2", kline._PackID);
+                Assert.Equal(0, Chart(kline).Length);
+                Assert.All(files, f => Assert.True(File.Exists(f), f));
+            }
+            finally
+            {
+                host.ConnectionLimit = 2;
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void Chart_DrawsKLinesAndTheIntradayLine()
         {
             GetHQData hq = new GetHQData();

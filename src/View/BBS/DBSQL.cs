@@ -127,9 +127,10 @@ namespace TradingSysUI.View.BBS
                 DataTable dataTable;
                 if (!type)
                 {
-                    selectCommandText = "delete from BBS_USERARTICLERELEVANCE where ARTICLEID=:artid";
+                    selectCommandText = "delete from BBS_USERARTICLERELEVANCE where ARTICLEID=:artid and usercode=:usercode";
                     adapter = new OracleDataAdapter(selectCommandText, connstr);
                     adapter.SelectCommand.Parameters.AddWithValue("artid", (object)artid ?? DBNull.Value);
+                    adapter.SelectCommand.Parameters.AddWithValue("usercode", (object)usercode ?? DBNull.Value);
                     dataTable = new DataTable();
                     adapter.Fill(dataTable);
                     selectCommandText = "update BBS_ARTICLE set collectwnum =collectwnum-1 where id=:artid";

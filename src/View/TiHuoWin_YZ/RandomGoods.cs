@@ -106,6 +106,7 @@ namespace TradingSysUI.View.TiHuoWin_YZ
                         {
                             try
                             {
+                                this.button1.Enabled = true;
                                 HessianResult result = _HessianProxyAsync.EndInvoke(asyresult);
                                 HessianHelper.DecryptHessianResult(ref result);
                                 if (result != null)
@@ -168,6 +169,8 @@ namespace TradingSysUI.View.TiHuoWin_YZ
                             }
                         });
 
+                        // The draw button is off while the request is out, so one click sends one draw.
+                        this.button1.Enabled = false;
                         _HessianProxyAsync.BeginInvoke(cmd, callback, null);
                     }
                     else

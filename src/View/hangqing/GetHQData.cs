@@ -298,7 +298,7 @@ namespace TradingSysUI.View.hangqing
 
             // History is downloaded when it has not been fetched this session, when the file is
             // missing, or when the age test passes; otherwise the cached file is reused.
-            if (!todayHasUpdate.Contains(_PackID + "_" + _Period + "_h") || !File.Exists(filepath_h) || (MainForm._CommonData.servertime.Subtract(new System.IO.FileInfo(filepath_h).LastWriteTime).Seconds <= second))
+            if (!todayHasUpdate.Contains(_PackID + "_" + _Period + "_h") || !File.Exists(filepath_h) || (MainForm._CommonData.servertime.Subtract(new System.IO.FileInfo(filepath_h).LastWriteTime).TotalSeconds <= second))
             {
                 try
                 {
@@ -349,10 +349,10 @@ namespace TradingSysUI.View.hangqing
 
             // The live bar is merged only when exactly one arrives: if its tradeDate matches the
             // last history bar it replaces that bar (an update to the running bar), otherwise it
-            // is appended as a new bar. This relies on history holding at least one entry.
+            // is appended as a new bar, as it is to an empty history.
             if (klienData.Count == 1)
             {
-                if (klienData[0].tradeDate == klienHiData[klienHiData.Count - 1].tradeDate)
+                if (klienHiData.Count > 0 && klienData[0].tradeDate == klienHiData[klienHiData.Count - 1].tradeDate)
                 {
                     klienHiData[klienHiData.Count-1] = klienData[0];
                 }

@@ -357,8 +357,8 @@ namespace TradingSysUI.View.hangqing
             {
                 // Each tick builds the history address from the current product and period, so a
                 // change of product or period takes effect on the next tick without restarting the
-                // timer.
-                MyWebClient_h.DownloadDataAsync(new Uri(HQ_Club_Json.filePath + "history/" + Model.Global._SysProperty.CatalogID + "/" + _PackID + "/" + _Period + "/k.json.zip"));
+                // timer. The file of that product and period goes along as the download's token.
+                MyWebClient_h.DownloadDataAsync(new Uri(HQ_Club_Json.filePath + "history/" + Model.Global._SysProperty.CatalogID + "/" + _PackID + "/" + _Period + "/k.json.zip"), filepath_h);
             }
             catch (Exception ex)
             {
@@ -380,10 +380,11 @@ namespace TradingSysUI.View.hangqing
                 // catch below and skips both the file write and the reload.
                 int count = CommonHelper.UnZipFile(e.Result, h_buffer);
                 string str = Encoding.Default.GetString(h_buffer, 0, count);
-                // The history file is rewritten on every completed download, so the copy on disk
-                // always matches the last payload that unpacked without error; a failed download
-                // or unzip throws before this line and leaves the previous file in place.
-                System.IO.File.WriteAllText(filepath_h, DESCryp.Encrypt(str, DESCryp.key), Encoding.Default);
+                // The history file of the product and period the download was started for is
+                // rewritten on every completed download, so the copy on disk always matches the
+                // last payload that unpacked without error; a failed download or unzip throws
+                // before this line and leaves the previous file in place.
+                System.IO.File.WriteAllText((string)e.UserState, DESCryp.Encrypt(str, DESCryp.key), Encoding.Default);
                 LoadKLineData();
             }
             catch (Exception ex)
@@ -396,7 +397,7 @@ namespace TradingSysUI.View.hangqing
         {
             try
             {
-                MyWebClient_r.DownloadDataAsync(new Uri(HQ_Club_Json.filePath + "constantly/" + Model.Global._SysProperty.CatalogID + "/" + _PackID + "/" + _Period + "/k.json"));
+                MyWebClient_r.DownloadDataAsync(new Uri(HQ_Club_Json.filePath + "constantly/" + Model.Global._SysProperty.CatalogID + "/" + _PackID + "/" + _Period + "/k.json"), filepath_r);
             }
             catch (Exception ex)
             {
@@ -414,7 +415,7 @@ namespace TradingSysUI.View.hangqing
             try
             {
                 string str = Encoding.Default.GetString(e.Result);
-                System.IO.File.WriteAllText(filepath_r, DESCryp.Encrypt(str, DESCryp.key), Encoding.Default);
+                System.IO.File.WriteAllText((string)e.UserState, DESCryp.Encrypt(str, DESCryp.key), Encoding.Default);
                 LoadKLineData();
             }
             catch (Exception ex)

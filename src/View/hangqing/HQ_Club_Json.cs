@@ -24,7 +24,7 @@ namespace TradingSysUI.View.hangqing
         static public string filePath = "http://files.quote-host.example/quote/";
         private Thread td_Recv;
         private System.Windows.Forms.Timer time_Recv = new System.Windows.Forms.Timer(); 
-        private System.Windows.Forms.Timer time_Heart = new System.Windows.Forms.Timer();  
+        private System.Timers.Timer time_Heart = new System.Timers.Timer();  
         private BackgroundWorker _Worker = null;
         private Boolean DownLoadOK = true;
         private System.DateTime lastDevHeartTime = System.DateTime.Now;
@@ -114,7 +114,7 @@ namespace TradingSysUI.View.hangqing
                 td_Recv.IsBackground = true;
                 td_Recv.Start();
 
-                time_Heart.Tick += new EventHandler(time_Heart_Tick);
+                time_Heart.Elapsed += new ElapsedEventHandler(time_Heart_Tick);
                 time_Heart.Interval = 1000;
                 time_Heart.Start();
             };
@@ -198,7 +198,7 @@ namespace TradingSysUI.View.hangqing
                 CALNOBEXException.WriteException(ex);
             }
 
-            // 盘内可交易量  p.json (脚本启动时只加载一次)
+            // 盘内可交易量  p.json (启动后加载，取到一次为止)
             if (IsFirst == true)
             {
                 try
@@ -238,7 +238,7 @@ namespace TradingSysUI.View.hangqing
                             dr[0]["今日挂牌价"] = list_t[i].openPrice;
                             dr[0]["最高价"] = list_t[i].high;
                             dr[0]["最低价"] = list_t[i].low;
-                            if (Convert.ToDouble(list_t[i].last) != 0)
+                            if (Convert.ToDouble(list_t[i].last) != 0 && Convert.ToDouble(list_t[i].openPrice) != 0)
                             {
                                 dr[0]["涨跌值"] = (Convert.ToDouble(list_t[i].last) - Convert.ToDouble(list_t[i].openPrice)).ToString("N2");
                                 int T_v = Convert.ToInt32((Convert.ToDouble(list_t[i].last) - Convert.ToDouble(list_t[i].openPrice)) / Convert.ToDouble(list_t[i].openPrice) * 10000);  
@@ -249,7 +249,7 @@ namespace TradingSysUI.View.hangqing
                                 dr[0]["涨跌值"] = "0.00";
                                 dr[0]["涨跌幅"] = "0.00%";
                             }
-                            if (Convert.ToDouble(list_t[i].high) != 0 && Convert.ToDouble(list_t[i].low) != 0)
+                            if (Convert.ToDouble(list_t[i].high) != 0 && Convert.ToDouble(list_t[i].low) != 0 && Convert.ToDouble(list_t[i].openPrice) != 0)
                             {
                                 int T_v = Convert.ToInt32((Convert.ToDouble(list_t[i].high) - Convert.ToDouble(list_t[i].low)) / Convert.ToDouble(list_t[i].openPrice) * 10000);
                                 dr[0]["振幅"] = (T_v / 100.00).ToString("N2") + "%";
@@ -423,7 +423,7 @@ namespace TradingSysUI.View.hangqing
                                 dr[0]["盘内可交易量"] = list_p[i].capability;
                             }
                         }
-                        IsFirst = false;
+                        IsFirst = list_p.Count == 0;
                     }
                     catch (System.Exception ex)
                     {

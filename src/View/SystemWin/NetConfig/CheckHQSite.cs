@@ -17,6 +17,7 @@ namespace TradingSysUI.View.SystemWin.NetConfig
         public BTClick _BTClick;
         private bool IsTimeOut = false;
         private string url = "";
+        private MyWebClient _WebClient;
         public CheckHQSite(string url1)
         {
             timer1 = new Timer();
@@ -28,7 +29,7 @@ namespace TradingSysUI.View.SystemWin.NetConfig
             timer1.Start();
             watch = new Stopwatch();
             watch.Start();
-            MyWebClient _WebClient = new MyWebClient();
+            _WebClient = new MyWebClient();
             _WebClient.Credentials = CredentialCache.DefaultCredentials;
             string key = "";
             if (Model.Global._SysProperty != null)
@@ -48,6 +49,7 @@ namespace TradingSysUI.View.SystemWin.NetConfig
         {
             try
             {
+                ((MyWebClient)sender).Dispose();
                 // Once the timer has reported a timeout, a late completion is ignored so the
                 // callback fires only once per path.
                 if (!IsTimeOut)
@@ -89,6 +91,7 @@ namespace TradingSysUI.View.SystemWin.NetConfig
                     timer1.Dispose();
                     watch.Stop();
                     IsTimeOut = true;
+                    _WebClient.CancelAsync();
                     if (_BTClick != null)
                     {
                         _BTClick(url, watch.Elapsed.TotalMilliseconds.ToString());
