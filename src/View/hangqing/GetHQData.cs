@@ -67,14 +67,11 @@ namespace TradingSysUI.View.hangqing
         {
             try
             {
-                if (true)
-                {
-                    // The "_h" file holds encrypted history and the "_r" file holds the encrypted
-                    // live bars, both under .\hqdata\<period>\.
-                    string filepath_h = ".\\hqdata\\" + _Period + "\\" + _PackID + "_h";
-                    string filepath_r = ".\\hqdata\\" + _Period + "\\" + _PackID + "_r";
-                    ReadJson(filepath_h, filepath_r, _PackID, _KlineDataPeriod, _Period, open);
-                }
+                // The "_h" file holds encrypted history and the "_r" file holds the encrypted
+                // live bars, both under .\hqdata\<period>\.
+                string filepath_h = ".\\hqdata\\" + _Period + "\\" + _PackID + "_h";
+                string filepath_r = ".\\hqdata\\" + _Period + "\\" + _PackID + "_r";
+                ReadJson(filepath_h, filepath_r, _PackID, _KlineDataPeriod, _Period, open);
             }
             catch (Exception exc)
             {
@@ -366,8 +363,8 @@ namespace TradingSysUI.View.hangqing
 
             int length = 0;
             DateTime[] socreTime;
-            // Period value 8 selects the intraday layout; every other period builds candlesticks.
-            if (_KlineDataPeriod != 8)
+            // The fenshi period selects the intraday layout; every other period builds candlesticks.
+            if (_KlineDataPeriod != (int)KlineDataPeriod.fenshi)
             {
                 #region K线
 

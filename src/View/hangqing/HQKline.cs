@@ -503,13 +503,13 @@ namespace TradingSysUI.View.hangqing
                 {
                     _PackID = MainForm._CommonData.HangQingTable_Now.Rows[selectRowIndex]["packid"].ToString();
 
-                    // Period index 8 is paired with "m1" here and read back as slot 8 below for
-                    // the depth-of-book side panel; the two numbers must stay the same.
-                    _GetHQData.GetKlineData(_PackID, 8, "m1",
+                    // The fenshi slot is paired with "m1" here and read back below for the
+                    // depth-of-book side panel.
+                    _GetHQData.GetKlineData(_PackID, (int)KlineDataPeriod.fenshi, "m1",
                                         Convert.ToDouble(
                                             MainForm._CommonData.HangQingTable_Now.Rows[selectRowIndex]["今日挂牌价"].ToString()));
 
-                    buy5Sell5_Full1.UpdateFenshi(_GetHQData._All_Data[_PackID][8]);
+                    buy5Sell5_Full1.UpdateFenshi(_GetHQData._All_Data[_PackID][(int)KlineDataPeriod.fenshi]);
                 }
 
             }
