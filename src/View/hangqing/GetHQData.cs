@@ -118,7 +118,7 @@ namespace TradingSysUI.View.hangqing
                         int length = RightHistoryData.Count;  //获得数据长度
 
 
-                        DateTime[] socreTime = new DateTime[length];
+                        DateTime[] times = new DateTime[length];
 
                         Dictionary<string, double[]> arrays = new Dictionary<string, double[]>();
 
@@ -146,7 +146,7 @@ namespace TradingSysUI.View.hangqing
 
                                 // Underscores in the time field stand for the date/time separator,
                                 // for example "2020-01-02_09:31" becomes "2020-01-02 09:31".
-                                socreTime[pointindex] = DateTime.Parse(strArray[0].Replace("_", " "));
+                                times[pointindex] = DateTime.Parse(strArray[0].Replace("_", " "));
                                 arrays["open"][pointindex] = double.Parse(strArray[1]);
                                 arrays["high"][pointindex] = double.Parse(strArray[2]);
                                 arrays["low"][pointindex] = double.Parse(strArray[3]);
@@ -205,7 +205,7 @@ namespace TradingSysUI.View.hangqing
 
                                 int pointindex = i;
 
-                                socreTime[pointindex] = DateTime.Parse(strArray[0].Replace("_", " "));
+                                times[pointindex] = DateTime.Parse(strArray[0].Replace("_", " "));
                                 // Intraday points have no open of their own; every slot gets the
                                 // supplied opening price so the chart has a flat reference line.
                                 arrays["open"][pointindex] = open;
@@ -228,13 +228,13 @@ namespace TradingSysUI.View.hangqing
                             }
                             else
                             {
-                                All_Data[packid].Add(_KlineDataPeriod, new PriceList(socreTime, (KlineDataPeriod)_KlineDataPeriod, arrays, length));
+                                All_Data[packid].Add(_KlineDataPeriod, new PriceList(times, (KlineDataPeriod)_KlineDataPeriod, arrays, length));
                             }
                         }
                         else
                         {
                             var datas = new Dictionary<int, PriceList>();
-                            datas.Add(_KlineDataPeriod, new PriceList(socreTime, (KlineDataPeriod)_KlineDataPeriod, arrays, length));
+                            datas.Add(_KlineDataPeriod, new PriceList(times, (KlineDataPeriod)_KlineDataPeriod, arrays, length));
                             All_Data.Add(packid, datas);
                         }
                     }
@@ -340,65 +340,65 @@ namespace TradingSysUI.View.hangqing
 
             // Both lists come from the files just written or kept, so history and live data are
             // read back through the same decrypt path.
-            List<KLineData> klienHiData = Newtonsoft.Json.JsonConvert.DeserializeObject<List<KLineData>>(DESCryp.Decrypt(File.ReadAllText(filepath_h), DESCryp.key));
-            List<KLineData> klienData = Newtonsoft.Json.JsonConvert.DeserializeObject<List<KLineData>>(DESCryp.Decrypt(File.ReadAllText(filepath_r), DESCryp.key));
+            List<KLineData> klineHiData = Newtonsoft.Json.JsonConvert.DeserializeObject<List<KLineData>>(DESCryp.Decrypt(File.ReadAllText(filepath_h), DESCryp.key));
+            List<KLineData> klineData = Newtonsoft.Json.JsonConvert.DeserializeObject<List<KLineData>>(DESCryp.Decrypt(File.ReadAllText(filepath_r), DESCryp.key));
 
 
             // The live bar is merged only when exactly one arrives: if its tradeDate matches the
             // last history bar it replaces that bar (an update to the running bar), otherwise it
             // is appended as a new bar, as it is to an empty history.
-            if (klienData.Count == 1)
+            if (klineData.Count == 1)
             {
-                if (klienHiData.Count > 0 && klienData[0].tradeDate == klienHiData[klienHiData.Count - 1].tradeDate)
+                if (klineHiData.Count > 0 && klineData[0].tradeDate == klineHiData[klineHiData.Count - 1].tradeDate)
                 {
-                    klienHiData[klienHiData.Count-1] = klienData[0];
+                    klineHiData[klineHiData.Count-1] = klineData[0];
                 }
                 else
                 {
-                    klienHiData.Add(klienData[0]);
+                    klineHiData.Add(klineData[0]);
                 }
             }
 
             Dictionary<string, double[]> arrays = new Dictionary<string, double[]>();
 
             int length = 0;
-            DateTime[] socreTime;
+            DateTime[] times;
             // The fenshi period selects the intraday layout; every other period builds candlesticks.
             if (_KlineDataPeriod != (int)KlineDataPeriod.fenshi)
             {
                 #region K线
 
-                length = klienHiData.Count;//长度
+                length = klineHiData.Count;//长度
 
-                socreTime = new DateTime[klienHiData.Count];
+                times = new DateTime[klineHiData.Count];
 
-                arrays.Add("open", new double[klienHiData.Count]);
-                arrays.Add("high", new double[klienHiData.Count]);
-                arrays.Add("low", new double[klienHiData.Count]);
-                arrays.Add("close", new double[klienHiData.Count]);
-                arrays.Add("vol", new double[klienHiData.Count]);
-                arrays.Add("amount", new double[klienHiData.Count]);
-                arrays.Add("avg", new double[klienHiData.Count]);
-                arrays.Add("kucun", new double[klienHiData.Count]);
+                arrays.Add("open", new double[klineHiData.Count]);
+                arrays.Add("high", new double[klineHiData.Count]);
+                arrays.Add("low", new double[klineHiData.Count]);
+                arrays.Add("close", new double[klineHiData.Count]);
+                arrays.Add("vol", new double[klineHiData.Count]);
+                arrays.Add("amount", new double[klineHiData.Count]);
+                arrays.Add("avg", new double[klineHiData.Count]);
+                arrays.Add("kucun", new double[klineHiData.Count]);
 
-                for (int i = 0; i < klienHiData.Count; i++)
+                for (int i = 0; i < klineHiData.Count; i++)
                 {
 
                     int pointindex = i;
 
-                    // tradeDate is a numeric timestamp string converted through DateTimeHelper.
-                    socreTime[pointindex] = DateTimeHelper.GetTime(Convert.ToInt64(klienHiData[i].tradeDate));
+                    // tradeDate is a millisecond timestamp converted through DateTimeHelper.
+                    times[pointindex] = DateTimeHelper.GetTime(klineHiData[i].tradeDate);
 
-                    arrays["open"][pointindex] = klienHiData[i].openPrice;
-                    arrays["high"][pointindex] = klienHiData[i].highPrice;
-                    arrays["low"][pointindex] = klienHiData[i].lowPrice;
-                    arrays["close"][pointindex] = klienHiData[i].closePrice;
-                    arrays["vol"][pointindex] = klienHiData[i].totalAmount;
-                    arrays["amount"][pointindex] = klienHiData[i].totalMoney;
+                    arrays["open"][pointindex] = klineHiData[i].openPrice;
+                    arrays["high"][pointindex] = klineHiData[i].highPrice;
+                    arrays["low"][pointindex] = klineHiData[i].lowPrice;
+                    arrays["close"][pointindex] = klineHiData[i].closePrice;
+                    arrays["vol"][pointindex] = klineHiData[i].totalAmount;
+                    arrays["amount"][pointindex] = klineHiData[i].totalMoney;
                     // A zero balancePrice means no value was supplied, so the previous bar's
                     // average carries forward; the first bar falls back to the opening price. For
                     // example, averages of 10.5, 0 and 0 are stored as 10.5, 10.5, 10.5.
-                    if (klienHiData[i].balancePrice == 0)
+                    if (klineHiData[i].balancePrice == 0)
                     {
                         if (i == 0)
                         {
@@ -411,9 +411,9 @@ namespace TradingSysUI.View.hangqing
                     }
                     else
                     {
-                        arrays["avg"][pointindex] = klienHiData[i].balancePrice;
+                        arrays["avg"][pointindex] = klineHiData[i].balancePrice;
                     }
-                    arrays["kucun"][pointindex] = klienHiData[i].reserveCount;
+                    arrays["kucun"][pointindex] = klineHiData[i].reserveCount;
                 }
 
                 #region 初始化K线的指标
@@ -462,10 +462,10 @@ namespace TradingSysUI.View.hangqing
                 // beginindex is the first such bar.
                 var nowdate = DateTimeHelper.ConvertDateTimeInt(DateTime.Now.Date);
                 // If no bar is after midnight, nothing has traded today and every slot stays empty.
-                int beginindex = klienHiData.Count;
-                for (int i = 0; i < klienHiData.Count; i++)
+                int beginindex = klineHiData.Count;
+                for (int i = 0; i < klineHiData.Count; i++)
                 {
-                    if (Convert.ToInt64(klienHiData[i].tradeDate) > nowdate)
+                    if (klineHiData[i].tradeDate > nowdate)
                     {
                         beginindex = i;
                         break;
@@ -475,7 +475,7 @@ namespace TradingSysUI.View.hangqing
                 // keeps a full-day axis.
                 length = fenshipointnum;//长度
 
-                socreTime = new DateTime[length];
+                times = new DateTime[length];
 
                 arrays.Add("open", new double[length]);
                 arrays.Add("close", new double[length]);
@@ -488,17 +488,17 @@ namespace TradingSysUI.View.hangqing
                 double allbVol = 0;
                 double allAmount = 0;
 
-                for (int i = beginindex; i < klienHiData.Count; i++)
+                for (int i = beginindex; i < klineHiData.Count; i++)
                 {
                     int pointindex = i-beginindex;
 
-                    socreTime[pointindex] = DateTimeHelper.GetTime(Convert.ToInt64(klienHiData[i].tradeDate));
+                    times[pointindex] = DateTimeHelper.GetTime(klineHiData[i].tradeDate);
                     arrays["open"][pointindex] = open;
-                    arrays["close"][pointindex] = Convert.ToDouble(klienHiData[i].closePrice);
-                    arrays["vol"][pointindex] = Convert.ToDouble(klienHiData[i].totalAmount);
-                    arrays["amount"][pointindex] = Convert.ToDouble(klienHiData[i].totalMoney);
-                    allbVol += Convert.ToDouble(klienHiData[i].totalAmount);
-                    allAmount += Convert.ToDouble(klienHiData[i].totalMoney);
+                    arrays["close"][pointindex] = klineHiData[i].closePrice;
+                    arrays["vol"][pointindex] = klineHiData[i].totalAmount;
+                    arrays["amount"][pointindex] = klineHiData[i].totalMoney;
+                    allbVol += klineHiData[i].totalAmount;
+                    allAmount += klineHiData[i].totalMoney;
                     // Until any volume has traded, the average cannot be divided out and shows the
                     // opening price instead.
                     if (allbVol == 0)
@@ -514,7 +514,7 @@ namespace TradingSysUI.View.hangqing
 
                 // Slots after the last received minute are padded with NaN values so that nothing
                 // is drawn there, while their times keep advancing a minute at a time.
-                int lastindex = klienHiData.Count - beginindex;
+                int lastindex = klineHiData.Count - beginindex;
                 for (int i = lastindex; i < fenshipointnum; i++)
                 {
                     // Slot 0 has no predecessor, so if no bar arrived today its time stays at the
@@ -523,13 +523,13 @@ namespace TradingSysUI.View.hangqing
                     {
                         // After the 11:29 slot the padding jumps to 13:00 today, skipping the
                         // lunch break so the morning and afternoon sessions sit side by side.
-                        if (socreTime[i - 1].ToString("HH:mm").Equals("11:29"))
+                        if (times[i - 1].ToString("HH:mm").Equals("11:29"))
                         {
-                            socreTime[i] = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 13, 0, 0);
+                            times[i] = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 13, 0, 0);
                         }
                         else 
                         {
-                            socreTime[i] = socreTime[i - 1].AddMinutes(1);
+                            times[i] = times[i - 1].AddMinutes(1);
                         }
                     }
                     arrays["open"][i] = double.NaN;
@@ -551,12 +551,12 @@ namespace TradingSysUI.View.hangqing
                 {
                     All_Data[_PackID].Remove(_KlineDataPeriod);
                 }
-                All_Data[_PackID].Add(_KlineDataPeriod, new PriceList(socreTime, (KlineDataPeriod)_KlineDataPeriod, arrays, length));
+                All_Data[_PackID].Add(_KlineDataPeriod, new PriceList(times, (KlineDataPeriod)_KlineDataPeriod, arrays, length));
             }
             else
             {
                 var datas = new Dictionary<int, PriceList>();
-                datas.Add(_KlineDataPeriod, new PriceList(socreTime, (KlineDataPeriod)_KlineDataPeriod, arrays, length));
+                datas.Add(_KlineDataPeriod, new PriceList(times, (KlineDataPeriod)_KlineDataPeriod, arrays, length));
                 All_Data.Add(_PackID, datas);
             }
 
@@ -609,7 +609,7 @@ namespace TradingSysUI.View.hangqing
                         double[] val1 = new double[arrays[label].Length];
                         int outBeg;
                         int outNBElement;
-                        Core.RetCode a = Core.Sma(0, closes.Length - 1, closes, days, out outBeg, out outNBElement, val1);
+                        Core.Sma(0, closes.Length - 1, closes, days, out outBeg, out outNBElement, val1);
                         this.addArray(arrays, outLabel, val);
                     }
                 }
@@ -641,7 +641,7 @@ namespace TradingSysUI.View.hangqing
                         double[] val1 = new double[closes.Length];
                         int outBeg;
                         int outNBElement;
-                        Core.RetCode a = Core.Sma(0, closes.Length - 1, closes, days, out outBeg, out outNBElement, val1);
+                        Core.Sma(0, closes.Length - 1, closes, days, out outBeg, out outNBElement, val1);
 
                         for (int j = 0; j < val1.Length; j++)
                         {
@@ -778,10 +778,10 @@ namespace TradingSysUI.View.hangqing
                     double[] closes = arrays[label];
                     int outBeg;
                     int outNBElement;
-                    double[] val1 = new double[closes.Length]; ;
-                    double[] val2 = new double[closes.Length]; ;
-                    double[] val3 = new double[closes.Length]; ;
-                    Core.RetCode a = Core.Macd(0, closes.Length - 1, closes, Fast, Slow, Diff, out outBeg, out outNBElement, val1, val2, val3);
+                    double[] val1 = new double[closes.Length];
+                    double[] val2 = new double[closes.Length];
+                    double[] val3 = new double[closes.Length];
+                    Core.Macd(0, closes.Length - 1, closes, Fast, Slow, Diff, out outBeg, out outNBElement, val1, val2, val3);
 
                     double[] chajia = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
                     double[] eidea = GetOutDouble(val1.Length, outBeg, outNBElement, val2);
@@ -807,8 +807,8 @@ namespace TradingSysUI.View.hangqing
                     double[] closes = arrays["close"];
                     int outBeg;
                     int outNBElement;
-                    double[] val1 = new double[closes.Length]; ;
-                    Core.RetCode a = Core.Sma(0, closes.Length - 1, closes, days, out outBeg, out outNBElement, val1);
+                    double[] val1 = new double[closes.Length];
+                    Core.Sma(0, closes.Length - 1, closes, days, out outBeg, out outNBElement, val1);
                     double[] valSMA = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
                     addArray(arrays, outLabel, valSMA);
@@ -834,7 +834,7 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[high.Length];
-                    Core.RetCode a = Core.Cci(0, high.Length - 1, high, low, close, days, out outBeg, out outNBElement, val1);
+                    Core.Cci(0, high.Length - 1, high, low, close, days, out outBeg, out outNBElement, val1);
                     double[] valCCI = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
                     addArray(arrays, outLabel, valCCI);
@@ -867,7 +867,7 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[close.Length];
-                    Core.RetCode a = Core.Obv(0, close.Length - 1, close, vol1, out outBeg, out outNBElement, val1);
+                    Core.Obv(0, close.Length - 1, close, vol1, out outBeg, out outNBElement, val1);
                     double[] valOBV = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
                     addArray(arrays, outLabel, valOBV);
@@ -890,7 +890,7 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[close.Length];
-                    Core.RetCode a = Core.Rsi(0, close.Length - 1, close, days, out outBeg, out outNBElement, val1);
+                    Core.Rsi(0, close.Length - 1, close, days, out outBeg, out outNBElement, val1);
                     double[] valRSI = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
                     addArray(arrays, outLabel, valRSI);
@@ -916,7 +916,7 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[high.Length];
-                    Core.RetCode a = Core.Mfi(0, high.Length - 1, high, low, close, vol, days, out outBeg, out outNBElement, val1);
+                    Core.Mfi(0, high.Length - 1, high, low, close, vol, days, out outBeg, out outNBElement, val1);
                     double[] valMFI = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
                     addArray(arrays, outLabel, valMFI);
@@ -939,7 +939,7 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[close.Length];
-                    Core.RetCode a = Core.Roc(0, close.Length - 1, close, days, out outBeg, out outNBElement, val1);
+                    Core.Roc(0, close.Length - 1, close, days, out outBeg, out outNBElement, val1);
                     double[] valROC = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
                     addArray(arrays, outLabel, valROC);
@@ -973,10 +973,10 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[val2.Length];
-                    Core.RetCode a = Core.Sma(0, val2.Length - 1, val2, days, out outBeg, out outNBElement, val1);
-                    double[] valROC = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
+                    Core.Sma(0, val2.Length - 1, val2, days, out outBeg, out outNBElement, val1);
+                    double[] valROCMA = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
-                    addArray(arrays, outLabel, valROC);
+                    addArray(arrays, outLabel, valROCMA);
                 }
             }
             catch (Exception exc)
@@ -996,7 +996,7 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[close.Length];
-                    Core.RetCode a = Core.Trix(0, close.Length - 1, close, days, out outBeg, out outNBElement, val1);
+                    Core.Trix(0, close.Length - 1, close, days, out outBeg, out outNBElement, val1);
                     double[] valTRIX = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
                     addArray(arrays, outLabel, valTRIX);
@@ -1029,10 +1029,10 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[val2.Length];
-                    Core.RetCode a = Core.Sma(0, val2.Length - 1, val2, days, out outBeg, out outNBElement, val1);
-                    double[] valTMIX = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
+                    Core.Sma(0, val2.Length - 1, val2, days, out outBeg, out outNBElement, val1);
+                    double[] valTRMA = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
-                    addArray(arrays, outLabel, valTMIX);
+                    addArray(arrays, outLabel, valTRMA);
                 }
             }
             catch (Exception exc)
@@ -1054,10 +1054,10 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[close.Length];
-                    Core.RetCode a = Core.WillR(0, close.Length - 1, high, low, close, days, out outBeg, out outNBElement, val1);
-                    double[] valTMIX = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
+                    Core.WillR(0, close.Length - 1, high, low, close, days, out outBeg, out outNBElement, val1);
+                    double[] valWillR = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
-                    addArray(arrays, outLabel, valTMIX);
+                    addArray(arrays, outLabel, valWillR);
                 }
             }
             catch (Exception exc)
@@ -1080,7 +1080,7 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[close.Length];
-                    Core.RetCode a = Core.Ad(0, close.Length - 1, high, low, close, vol, out outBeg, out outNBElement, val1);
+                    Core.Ad(0, close.Length - 1, high, low, close, vol, out outBeg, out outNBElement, val1);
                     double[] valAD = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
                     addArray(arrays, outLabel, valAD);
@@ -1105,10 +1105,10 @@ namespace TradingSysUI.View.hangqing
                     double[] val1 = new double[close.Length];
                     // A price oscillator using simple moving averages of days1 and days2 over
                     // close.
-                    Core.RetCode a = Core.Ppo(0, close.Length - 1, close, days1, days2, TicTacTec.TA.Library.Core.MAType.Sma, out outBeg, out outNBElement, val1);
-                    double[] valMFI = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
+                    Core.Ppo(0, close.Length - 1, close, days1, days2, TicTacTec.TA.Library.Core.MAType.Sma, out outBeg, out outNBElement, val1);
+                    double[] valPPO = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
-                    addArray(arrays, outLabel, valMFI);
+                    addArray(arrays, outLabel, valPPO);
                 }
             }
             catch (Exception exc)
@@ -1135,7 +1135,7 @@ namespace TradingSysUI.View.hangqing
                     double[] val1 = new double[close.Length];
                     double[] val2 = new double[close.Length];
                     double[] val3 = new double[close.Length];
-                    Core.RetCode a = Core.Bbands(0, close.Length - 1, close, days, up, down, TicTacTec.TA.Library.Core.MAType.Sma, out outBeg, out outNBElement, val1, val2, val3);
+                    Core.Bbands(0, close.Length - 1, close, days, up, down, TicTacTec.TA.Library.Core.MAType.Sma, out outBeg, out outNBElement, val1, val2, val3);
                     double[] valBB1 = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
                     double[] valBB2 = GetOutDouble(val2.Length, outBeg, outNBElement, val2);
                     double[] valBB3 = GetOutDouble(val3.Length, outBeg, outNBElement, val3);
@@ -1169,7 +1169,7 @@ namespace TradingSysUI.View.hangqing
                     int outBeg;
                     int outNBElement;
                     double[] val1 = new double[close.Length];
-                    Core.RetCode a = Core.AdOsc(0, close.Length - 1, high, low, close, vol, days1, days2, out outBeg, out outNBElement, val1);
+                    Core.AdOsc(0, close.Length - 1, high, low, close, vol, days1, days2, out outBeg, out outNBElement, val1);
                     double[] valADOSC = GetOutDouble(val1.Length, outBeg, outNBElement, val1);
 
                     addArray(arrays, outLabel, valADOSC);
