@@ -62,7 +62,7 @@ namespace TradingSysUI.CommonCtrl
         /// <summary>
         /// 分页计算: "first" 回到第1页(总是 isok); "previous"/"next"/"last" 仅在页码改变时 isok。
         /// </summary>
-        public static void PageImlp(ref PageCtlModel m, string name, string type, out bool isok)
+        public static void PageImpl(ref PageCtlModel m, string name, string type, out bool isok)
         {
             isok = false;
             if (m == null)

@@ -108,12 +108,12 @@ namespace TradingSysUI.Tests
         private static string Go(PageCtlModel m, string name)
         {
             bool isok;
-            GridPageCtrl.PageImlp(ref m, name, "", out isok);
+            GridPageCtrl.PageImpl(ref m, name, "", out isok);
             return isok + " " + m.pageNow;
         }
 
         [Fact]
-        public void PageImlp_FirstAlwaysQueries_TheOthersOnlyWhenThePageChangesWithinOneToPageSum()
+        public void PageImpl_FirstAlwaysQueries_TheOthersOnlyWhenThePageChangesWithinOneToPageSum()
         {
             // Two pages, on page 2: "isok pageNow" after each button.
             PageCtlModel m = new PageCtlModel { pageNow = 2, pageSum = 2 };

@@ -52,13 +52,13 @@ namespace TradingSysUI.View.ruku
                     try
                     {
                         //获取结果
-                        HessianResult retrunr = _HessianProxyAsync.EndInvoke(asyresult);
-                        HessianHelper.DecryptHessianResult(ref retrunr);
-                        if (retrunr != null)
+                        HessianResult hessianResult = _HessianProxyAsync.EndInvoke(asyresult);
+                        HessianHelper.DecryptHessianResult(ref hessianResult);
+                        if (hessianResult != null)
                         {
-                            if (retrunr.result == "000000")
+                            if (hessianResult.result == "000000")
                             {
-                                MyHessianResult result = JsonConvert.DeserializeObject<MyHessianResult>(retrunr.body);
+                                MyHessianResult result = JsonConvert.DeserializeObject<MyHessianResult>(hessianResult.body);
                                 if (result.success)
                                 {
                                     FindSortitionApplyList_Result1 result1 = JsonConvert.DeserializeObject<FindSortitionApplyList_Result1>(result.payload.ToString());
@@ -87,7 +87,7 @@ namespace TradingSysUI.View.ruku
                             }
                             else
                             {
-                                MessageBox.Show(retrunr.msg);
+                                MessageBox.Show(hessianResult.msg);
                             }
                         }
                         else
@@ -143,13 +143,13 @@ namespace TradingSysUI.View.ruku
                     try
                     {
                         //获取结果
-                        HessianResult retrunr = _HessianProxyAsync.EndInvoke(asyresult);
-                        HessianHelper.DecryptHessianResult(ref retrunr);
-                        if (retrunr != null)
+                        HessianResult hessianResult = _HessianProxyAsync.EndInvoke(asyresult);
+                        HessianHelper.DecryptHessianResult(ref hessianResult);
+                        if (hessianResult != null)
                         {
-                            if (retrunr.result == "000000")
+                            if (hessianResult.result == "000000")
                             {
-                                MyHessianResult result = JsonConvert.DeserializeObject<MyHessianResult>(retrunr.body);
+                                MyHessianResult result = JsonConvert.DeserializeObject<MyHessianResult>(hessianResult.body);
                                 if (result.success)
                                 {
                                     MessageBox.Show(string.IsNullOrEmpty(result.message) ? "申请成功" : result.message);
@@ -164,7 +164,7 @@ namespace TradingSysUI.View.ruku
                             }
                             else
                             {
-                                MessageBox.Show(retrunr.msg);
+                                MessageBox.Show(hessianResult.msg);
                             }
                         }
                         else

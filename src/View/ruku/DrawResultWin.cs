@@ -53,13 +53,13 @@ namespace TradingSysUI.View.ruku
                     try
                     {
                         //获取结果
-                        HessianResult retrunr = _HessianProxyAsync.EndInvoke(asyresult);
-                        HessianHelper.DecryptHessianResult(ref retrunr);
-                        if (retrunr != null)
+                        HessianResult hessianResult = _HessianProxyAsync.EndInvoke(asyresult);
+                        HessianHelper.DecryptHessianResult(ref hessianResult);
+                        if (hessianResult != null)
                         {
-                            if (retrunr.result == "000000")
+                            if (hessianResult.result == "000000")
                             {
-                                MyHessianResult result = JsonConvert.DeserializeObject<MyHessianResult>(retrunr.body);
+                                MyHessianResult result = JsonConvert.DeserializeObject<MyHessianResult>(hessianResult.body);
                                 if (result.success)
                                 {
                                     List<FindDrawResult_Result> rows = null;
@@ -84,7 +84,7 @@ namespace TradingSysUI.View.ruku
                             else
                             {
                                 this.lblInfo.Text = "查询失败";
-                                MessageBox.Show(retrunr.msg);
+                                MessageBox.Show(hessianResult.msg);
                             }
                         }
                         else

@@ -34,9 +34,9 @@ namespace TradingSysUI.View.ruku
             dataGridView1.AutoGenerateColumns = false;
             //初始化分页控件
             _PageCtlModel = gridPageCtrl1._PageCtlModel;
-            gridPageCtrl1._BTClick += PageImlp;
+            gridPageCtrl1._BTClick += PageImpl;
             //查询数据（页面有窗口句柄之后，因为结果用 BeginInvoke 回到界面线程）
-            this.Load += (s, e) => PageImlp("first", "");
+            this.Load += (s, e) => PageImpl("first", "");
         }
 
         //查询点击
@@ -58,13 +58,13 @@ namespace TradingSysUI.View.ruku
                     try
                     {
                         //获取结果
-                        HessianResult retrunr = _HessianProxyAsync.EndInvoke(asyresult);
-                        HessianHelper.DecryptHessianResult(ref retrunr);
-                        if (retrunr != null)
+                        HessianResult hessianResult = _HessianProxyAsync.EndInvoke(asyresult);
+                        HessianHelper.DecryptHessianResult(ref hessianResult);
+                        if (hessianResult != null)
                         {
-                            if (retrunr.result == "000000")
+                            if (hessianResult.result == "000000")
                             {
-                                MyHessianResult result = JsonConvert.DeserializeObject<MyHessianResult>(retrunr.body);
+                                MyHessianResult result = JsonConvert.DeserializeObject<MyHessianResult>(hessianResult.body);
                                 if (result.success)
                                 {
                                     FindSortitionApplyList_Result1 result1 = JsonConvert.DeserializeObject<FindSortitionApplyList_Result1>(result.payload.ToString());
@@ -92,7 +92,7 @@ namespace TradingSysUI.View.ruku
                             }
                             else
                             {
-                                MessageBox.Show(retrunr.msg);
+                                MessageBox.Show(hessianResult.msg);
                             }
                         }
                         else
@@ -126,13 +126,13 @@ namespace TradingSysUI.View.ruku
         }
 
         //分页
-        private void PageImlp(string name, string type)
+        private void PageImpl(string name, string type)
         {
             try
             {
                 bool isok;
                 //进行分页相关操作
-                GridPageCtrl.PageImlp(ref _PageCtlModel, name, type, out isok);
+                GridPageCtrl.PageImpl(ref _PageCtlModel, name, type, out isok);
 
                 if (isok)
                 {
@@ -157,7 +157,7 @@ namespace TradingSysUI.View.ruku
             if (value == "结果查询")
             {
                 string id = Convert.ToString(dataGridView1.Rows[e.RowIndex].Cells[0].Value);
-                DrawResultWin win = new DrawResultWin(id.ToString());
+                DrawResultWin win = new DrawResultWin(id);
                 win.ShowDialog();
             }
         }
