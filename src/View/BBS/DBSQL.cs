@@ -12,36 +12,36 @@ namespace TradingSysUI.View.BBS
 
         public static bool AddBBS_ARTICLEEnjoy(string artid)
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 string selectCommandText = "update BBS_ARTICLE set ENJOYNUM=ENJOYNUM+1 where id=:artid";
                 OracleDataAdapter adapter = new OracleDataAdapter(selectCommandText, connstr);
                 adapter.SelectCommand.Parameters.AddWithValue("artid", (object)artid ?? DBNull.Value);
                 adapter.Fill(new DataTable());
-                flag = true;
+                success = true;
             }
             catch (Exception exception)
             {
                 CALNOBEXException.WriteException(exception);
             }
-            return flag;
+            return success;
         }
 
         public static bool AddBBS_ARTICLEREPLY(string artid, string usercode, string content, string PARENTartID)
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 string selectCommandText = "select SEQ_BBS_ARTICLEREPLY_ID.nextval from dual ";
                 OracleDataAdapter adapter = new OracleDataAdapter(selectCommandText, connstr);
                 DataTable dataTable = new DataTable();
                 adapter.Fill(dataTable);
-                int num = 0;
+                int replyId = 0;
                 if (dataTable.Rows.Count == 1)
                 {
-                    num = Convert.ToInt32(dataTable.Rows[0][0]);
-                    selectCommandText = "insert into BBS_ARTICLEREPLY values(" + num + ",:artid,0,:usercode,sysdate,0,:content,0,0)";
+                    replyId = Convert.ToInt32(dataTable.Rows[0][0]);
+                    selectCommandText = "insert into BBS_ARTICLEREPLY values(" + replyId + ",:artid,0,:usercode,sysdate,0,:content,0,0)";
                     adapter = new OracleDataAdapter(selectCommandText, connstr);
                     adapter.SelectCommand.Parameters.AddWithValue("artid", (object)artid ?? DBNull.Value);
                     adapter.SelectCommand.Parameters.AddWithValue("usercode", (object)usercode ?? DBNull.Value);
@@ -52,74 +52,74 @@ namespace TradingSysUI.View.BBS
                     adapter = new OracleDataAdapter(selectCommandText, connstr);
                     adapter.SelectCommand.Parameters.AddWithValue("artid", (object)artid ?? DBNull.Value);
                     adapter.Fill(new DataTable());
-                    flag = true;
+                    success = true;
                 }
             }
             catch (Exception exception)
             {
                 CALNOBEXException.WriteException(exception);
             }
-            return flag;
+            return success;
         }
 
         public static bool AddBBS_Art(string plateid, string title, string content, string usercode)
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 string selectCommandText = "select seq_bbs_article_id.nextval from dual ";
                 OracleDataAdapter adapter = new OracleDataAdapter(selectCommandText, connstr);
                 DataTable dataTable = new DataTable();
                 adapter.Fill(dataTable);
-                int num = 0;
+                int articleId = 0;
                 if (dataTable.Rows.Count == 1)
                 {
-                    num = Convert.ToInt32(dataTable.Rows[0][0]);
-                    selectCommandText = "insert into BBS_ARTICLE values(" + num + ",:title,:usercode,sysdate,sysdate,0,0,0,0,1,1)";
+                    articleId = Convert.ToInt32(dataTable.Rows[0][0]);
+                    selectCommandText = "insert into BBS_ARTICLE values(" + articleId + ",:title,:usercode,sysdate,sysdate,0,0,0,0,1,1)";
                     adapter = new OracleDataAdapter(selectCommandText, connstr);
                     adapter.SelectCommand.Parameters.AddWithValue("title", (object)title ?? DBNull.Value);
                     adapter.SelectCommand.Parameters.AddWithValue("usercode", (object)usercode ?? DBNull.Value);
                     dataTable = new DataTable();
                     adapter.Fill(dataTable);
-                    selectCommandText = "insert into BBS_ARTICLEPLATERELEVANCE values(:plateid," + num + ")";
+                    selectCommandText = "insert into BBS_ARTICLEPLATERELEVANCE values(:plateid," + articleId + ")";
                     adapter = new OracleDataAdapter(selectCommandText, connstr);
                     adapter.SelectCommand.Parameters.AddWithValue("plateid", (object)plateid ?? DBNull.Value);
                     dataTable = new DataTable();
                     adapter.Fill(dataTable);
-                    int num2 = 0xf3c;
-                    int num3 = content.Length / num2;
-                    int num4 = content.Length % num2;
-                    int num5 = 1;
-                    for (int i = 0; i < num3; i++)
+                    int chunkLength = 3900;
+                    int chunkCount = content.Length / chunkLength;
+                    int restLength = content.Length % chunkLength;
+                    int orderNum = 1;
+                    for (int i = 0; i < chunkCount; i++)
                     {
-                        selectCommandText = "insert into BBS_ARTICLEEXT values(" + num + ",:content," + num5 + ")";
+                        selectCommandText = "insert into BBS_ARTICLEEXT values(" + articleId + ",:content," + orderNum + ")";
                         adapter = new OracleDataAdapter(selectCommandText, connstr);
-                        adapter.SelectCommand.Parameters.AddWithValue("content", content.Substring(i * num2, num2));
+                        adapter.SelectCommand.Parameters.AddWithValue("content", content.Substring(i * chunkLength, chunkLength));
                         dataTable = new DataTable();
                         adapter.Fill(dataTable);
-                        num5++;
+                        orderNum++;
                     }
-                    if (num4 != 0)
+                    if (restLength != 0)
                     {
-                        selectCommandText = "insert into BBS_ARTICLEEXT values(" + num + ",:content," + num5 + ")";
+                        selectCommandText = "insert into BBS_ARTICLEEXT values(" + articleId + ",:content," + orderNum + ")";
                         adapter = new OracleDataAdapter(selectCommandText, connstr);
-                        adapter.SelectCommand.Parameters.AddWithValue("content", content.Substring(num3 * num2, num4));
+                        adapter.SelectCommand.Parameters.AddWithValue("content", content.Substring(chunkCount * chunkLength, restLength));
                         dataTable = new DataTable();
                         adapter.Fill(dataTable);
                     }
-                    flag = true;
+                    success = true;
                 }
             }
             catch (Exception exception)
             {
                 CALNOBEXException.WriteException(exception);
             }
-            return flag;
+            return success;
         }
 
         public static bool AddBBS_USERARTICLERELEVANCE(string artid, string usercode, bool type)
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 string selectCommandText;
@@ -151,13 +151,13 @@ namespace TradingSysUI.View.BBS
                     adapter.SelectCommand.Parameters.AddWithValue("artid", (object)artid ?? DBNull.Value);
                     adapter.Fill(new DataTable());
                 }
-                flag = true;
+                success = true;
             }
             catch (Exception exception)
             {
                 CALNOBEXException.WriteException(exception);
             }
-            return flag;
+            return success;
         }
 
         public static DataTable GetAllBBS_Plate(string status)
@@ -182,21 +182,21 @@ namespace TradingSysUI.View.BBS
         {
             object[] objArray = new object[2];
             DataTable table = new DataTable();
-            string str = "select case a.status when 2 then '置顶' else '' end as statusstr,a.readnum,a.reviewnum, \r\nconcat(concat(concat('[',c.platename),']'),a.articlename) as articlename,a.usercode,\r\nto_char(a.createdate,'yyyy-MM-dd HH24:mi:ss') as createdate1,\r\nto_char(a.modifydate,'yyyy-MM-dd HH24:mi:ss') as modifydate1,a.id,a.status,a.enjoynum \r\nfrom BBS_ARTICLE a,BBS_ARTICLEPLATERELEVANCE b,bbs_plate c \r\nwhere a.status<3 and b.plateid=c.id and a.id=b.articleid  " + filter;
+            string articleQuery = "select case a.status when 2 then '置顶' else '' end as statusstr,a.readnum,a.reviewnum, \r\nconcat(concat(concat('[',c.platename),']'),a.articlename) as articlename,a.usercode,\r\nto_char(a.createdate,'yyyy-MM-dd HH24:mi:ss') as createdate1,\r\nto_char(a.modifydate,'yyyy-MM-dd HH24:mi:ss') as modifydate1,a.id,a.status,a.enjoynum \r\nfrom BBS_ARTICLE a,BBS_ARTICLEPLATERELEVANCE b,bbs_plate c \r\nwhere a.status<3 and b.plateid=c.id and a.id=b.articleid  " + filter;
             if (plateid != "0")
             {
-                str = str + " and b.plateid=:plateid";
+                articleQuery = articleQuery + " and b.plateid=:plateid";
             }
-            string str2 = "modifydate1";
+            string orderColumn = "modifydate1";
             if (ordercol == "readnum")
             {
-                str2 = "READNUM";
+                orderColumn = "READNUM";
             }
             else if (ordercol == "reviewnum")
             {
-                str2 = "reviewnum";
+                orderColumn = "reviewnum";
             }
-            OracleDataAdapter adapter = new OracleDataAdapter("select l.* from (" + str + ") l where rowid in(select rid from (select rownum rn,rid from (select rowid rid,id as cid from (" + str + ") k order by k.status desc,k." + str2 + " desc) where rownum<=" + (pagenow * pagenum) + ") where rn>" + ((pagenow - 1) * pagenum) + ") order by l.status desc,l." + str2 + " desc", connstr);
+            OracleDataAdapter adapter = new OracleDataAdapter("select l.* from (" + articleQuery + ") l where rowid in(select rid from (select rownum rn,rid from (select rowid rid,id as cid from (" + articleQuery + ") k order by k.status desc,k." + orderColumn + " desc) where rownum<=" + (pagenow * pagenum) + ") where rn>" + ((pagenow - 1) * pagenum) + ") order by l.status desc,l." + orderColumn + " desc", connstr);
             if (plateid != "0")
             {
                 adapter.SelectCommand.Parameters.AddWithValue("plateid", (object)plateid ?? DBNull.Value);
@@ -226,17 +226,17 @@ namespace TradingSysUI.View.BBS
         {
             object[] objArray = new object[2];
             DataTable table = new DataTable();
-            string str = "select case a.status when 2 then '置顶' else '' end as statusstr,a.readnum,a.reviewnum, \r\nconcat(concat(concat('[',c.platename),']'),a.articlename) as articlename,a.usercode,\r\nto_char(a.createdate,'yyyy-MM-dd HH24:mi:ss') as createdate1,\r\nto_char(a.modifydate,'yyyy-MM-dd HH24:mi:ss') as modifydate1,a.id,a.status,a.enjoynum \r\nfrom BBS_ARTICLE a,BBS_ARTICLEPLATERELEVANCE b,bbs_plate c, bbs_userarticlerelevance d \r\nwhere a.status<3 and b.plateid=c.id and a.id=b.articleid and d.articleid=a.id and d.usercode=:usercode  " + filter;
-            string str2 = "modifydate1";
+            string articleQuery = "select case a.status when 2 then '置顶' else '' end as statusstr,a.readnum,a.reviewnum, \r\nconcat(concat(concat('[',c.platename),']'),a.articlename) as articlename,a.usercode,\r\nto_char(a.createdate,'yyyy-MM-dd HH24:mi:ss') as createdate1,\r\nto_char(a.modifydate,'yyyy-MM-dd HH24:mi:ss') as modifydate1,a.id,a.status,a.enjoynum \r\nfrom BBS_ARTICLE a,BBS_ARTICLEPLATERELEVANCE b,bbs_plate c, bbs_userarticlerelevance d \r\nwhere a.status<3 and b.plateid=c.id and a.id=b.articleid and d.articleid=a.id and d.usercode=:usercode  " + filter;
+            string orderColumn = "modifydate1";
             if (ordercol == "readnum")
             {
-                str2 = "READNUM";
+                orderColumn = "READNUM";
             }
             else if (ordercol == "reviewnum")
             {
-                str2 = "reviewnum";
+                orderColumn = "reviewnum";
             }
-            OracleDataAdapter adapter = new OracleDataAdapter("select l.* from (" + str + ") l where rowid in(select rid from (select rownum rn,rid from (select rowid rid,id as cid from (" + str + ") k order by k.status desc,k." + str2 + " desc) where rownum<=" + (pagenow * pagenum) + ") where rn>" + ((pagenow - 1) * pagenum) + ") order by l.status desc,l." + str2 + " desc", connstr);
+            OracleDataAdapter adapter = new OracleDataAdapter("select l.* from (" + articleQuery + ") l where rowid in(select rid from (select rownum rn,rid from (select rowid rid,id as cid from (" + articleQuery + ") k order by k.status desc,k." + orderColumn + " desc) where rownum<=" + (pagenow * pagenum) + ") where rn>" + ((pagenow - 1) * pagenum) + ") order by l.status desc,l." + orderColumn + " desc", connstr);
             adapter.SelectCommand.Parameters.AddWithValue("usercode", (object)usercode ?? DBNull.Value);
             adapter.Fill(table);
             objArray[1] = table;
@@ -262,8 +262,8 @@ namespace TradingSysUI.View.BBS
             adapter.Fill(table);
             objArray[0] = Convert.ToInt32(table.Rows[0][0]);
             table = new DataTable();
-            string str2 = "select t.* from BBS_ARTICLEREPLY t where t.articleid=:artid";
-            selectCommandText = "select l.* from (" + str2 + ") l where rowid in(select rid from (select rownum rn,rid from (select rowid rid,id as cid from (" + str2 + ") k order by createdate) where rownum<=" + (pagenow * pagenum) + ") where rn>" + ((pagenow - 1) * pagenum) + ") order by createdate";
+            string replyQuery = "select t.* from BBS_ARTICLEREPLY t where t.articleid=:artid";
+            selectCommandText = "select l.* from (" + replyQuery + ") l where rowid in(select rid from (select rownum rn,rid from (select rowid rid,id as cid from (" + replyQuery + ") k order by createdate) where rownum<=" + (pagenow * pagenum) + ") where rn>" + ((pagenow - 1) * pagenum) + ") order by createdate";
             adapter = new OracleDataAdapter(selectCommandText, connstr);
             adapter.SelectCommand.Parameters.AddWithValue("artid", (object)artid ?? DBNull.Value);
             adapter.Fill(table);
@@ -294,20 +294,20 @@ namespace TradingSysUI.View.BBS
 
         public static bool UpdateBBS_ARTICLERead(string artid)
         {
-            bool flag = false;
+            bool success = false;
             try
             {
                 string selectCommandText = "update BBS_ARTICLE set readnum=readnum+1 where id=:artid";
                 OracleDataAdapter adapter = new OracleDataAdapter(selectCommandText, connstr);
                 adapter.SelectCommand.Parameters.AddWithValue("artid", (object)artid ?? DBNull.Value);
                 adapter.Fill(new DataTable());
-                flag = true;
+                success = true;
             }
             catch (Exception exception)
             {
                 CALNOBEXException.WriteException(exception);
             }
-            return flag;
+            return success;
         }
     }
 }
