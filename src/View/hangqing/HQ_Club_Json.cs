@@ -14,7 +14,7 @@ using com.valtetix.csClientService.entity;
 using TradingSysUI.Model;
 using TradingSysUI.Helper;
 
-// Recieve data from hq server
+// Receive data from hq server
 namespace TradingSysUI.View.hangqing
 {
     public class HQ_Club_Json                                    // 行情数据接收线程类
@@ -60,7 +60,7 @@ namespace TradingSysUI.View.hangqing
             HessianProxyAsync _HessianProxyAsync;
 
             _HessianProxyAsync = new HessianProxyAsync(TradingSysUI.Helper.HessianHelper.GetHessianHelper().HessianProxySync);
-            AsyncCallback AysnCalBack = delegate(IAsyncResult asyResult)
+            AsyncCallback callback = delegate(IAsyncResult asyResult)
             {
                 try
                 {
@@ -80,9 +80,9 @@ namespace TradingSysUI.View.hangqing
                                 myrow["名称"] = _packlistresult.payload.rows[i].name;
                                 myrow["catalogid"] = _packlistresult.payload.rows[i].catalogId;
                                 myrow["productid"] = _packlistresult.payload.rows[i].productId;
-                                System.Int64 INitiationTime = 0;
-                                Int64.TryParse(_packlistresult.payload.rows[i].initiationTime, out INitiationTime);
-                                if (DateTimeHelper.GetTime(INitiationTime).Date == MainForm._CommonData.servertime.Date)
+                                System.Int64 initiationTime = 0;
+                                Int64.TryParse(_packlistresult.payload.rows[i].initiationTime, out initiationTime);
+                                if (DateTimeHelper.GetTime(initiationTime).Date == MainForm._CommonData.servertime.Date)
                                 {
                                     myrow["IsNewPack"] = true;
                                 }
@@ -118,7 +118,7 @@ namespace TradingSysUI.View.hangqing
                 time_Heart.Interval = 1000;
                 time_Heart.Start();
             };
-            _HessianProxyAsync.BeginInvoke(_HessianCommand, AysnCalBack, null);
+            _HessianProxyAsync.BeginInvoke(_HessianCommand, callback, null);
 
             #endregion
         }

@@ -126,22 +126,22 @@ namespace TradingSysUI.View.hangqing
     {
           public double price
         {
-            get { return _price1; }
-            set { this._price1 = value; }
+            get { return _price; }
+            set { this._price = value; }
         }
-        private double _price1;
+        private double _price;
         public int amount
         {
-            get { return _amount1; }
-            set { this._amount1 = value; }
+            get { return _amount; }
+            set { this._amount = value; }
         }
-        private int _amount1;
+        private int _amount;
         public int orderCount
         {
-            get { return _orderCount1; }
-            set { this._orderCount1 = value; }
+            get { return _orderCount; }
+            set { this._orderCount = value; }
         }
-        private int _orderCount1;
+        private int _orderCount;
         public int orderID
         {
             get { return _orderID; }

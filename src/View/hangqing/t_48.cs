@@ -32,10 +32,10 @@ namespace TradingSysUI.View.hangqing
 
         public string openPrice
         {
-            get { return _openPrice1; }
-            set { this._openPrice1 = value; }
+            get { return _openPrice; }
+            set { this._openPrice = value; }
         }
-        private string _openPrice1;
+        private string _openPrice;
 
         public string high
         {
