@@ -46,8 +46,7 @@ namespace TradingSysUI
                     Directory.CreateDirectory(hqdata + "/" + hqperiod[i]);
                 }
             }
-            System.Reflection.Assembly objA = System.Reflection.Assembly.GetExecutingAssembly();
-            SysVersion = objA.GetName().Version.ToString();
+            SysVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
             Application.ApplicationExit += new EventHandler(Application_ApplicationExit);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
@@ -114,7 +113,6 @@ namespace TradingSysUI
 
                 if (m_hMutex != null)
                 {
-                    bool b = (new IntPtr(0)) == m_hMutex;
                     ReleaseMutex(m_hMutex);
                     CloseHandle(m_hMutex);
                 }

@@ -1040,8 +1040,8 @@ namespace TradingSysUI
                 }
                 else
                 {
-                    bool B_ShowWindow = TradingSysUI.MainForm.ShowWindow((IntPtr)myproc[0].MainWindowHandle, ShowWindowCommand.SW_SHOWNORMAL);
-                    bool Bl_ShowMe = TradingSysUI.MainForm.ShowWindow(myproc[0].MainWindowHandle, ShowWindowCommand.SW_RESTORE);
+                    TradingSysUI.MainForm.ShowWindow(myproc[0].MainWindowHandle, ShowWindowCommand.SW_SHOWNORMAL);
+                    TradingSysUI.MainForm.ShowWindow(myproc[0].MainWindowHandle, ShowWindowCommand.SW_RESTORE);
                 }
             }
             catch (Exception ex)
