@@ -136,11 +136,11 @@ namespace TradingSysUI.View.hangqing
 
                             for (int i = 0; i < RightHistoryData.Count; i++)
                             {
-                                string key = RightHistoryData[i];
-                                string[] strArray = key.Split('\t');
+                                string line = RightHistoryData[i];
+                                string[] strArray = line.Split('\t');
                                 // Each line needs at least nine fields: time, open, high, low,
                                 // close, vol, amount, avg and kucun, in that order.
-                                if (strArray.Length < 9) strArray = key.Split(' ');
+                                if (strArray.Length < 9) strArray = line.Split(' ');
 
                                 int pointindex = i;
 
@@ -199,9 +199,9 @@ namespace TradingSysUI.View.hangqing
 
                             for (int i = 0; i < RightHistoryData.Count; i++)
                             {
-                                string key = RightHistoryData[i];
-                                string[] strArray = key.Split('\t');
-                                if (strArray.Length < 9) strArray = key.Split(' ');
+                                string line = RightHistoryData[i];
+                                string[] strArray = line.Split('\t');
+                                if (strArray.Length < 9) strArray = line.Split(' ');
 
                                 int pointindex = i;
 

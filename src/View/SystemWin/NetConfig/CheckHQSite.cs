@@ -31,18 +31,18 @@ namespace TradingSysUI.View.SystemWin.NetConfig
             watch.Start();
             _WebClient = new MyWebClient();
             _WebClient.Credentials = CredentialCache.DefaultCredentials;
-            string key = "";
+            string fileUrl = "";
             if (Model.Global._SysProperty != null)
             {
-                key = url + "constantly/" + Model.Global._SysProperty.CatalogID + "/o_" + Model.Global._SysProperty.CatalogID + ".json";
+                fileUrl = url + "constantly/" + Model.Global._SysProperty.CatalogID + "/o_" + Model.Global._SysProperty.CatalogID + ".json";
             }
             else
             {
                 // Without system properties, catalog 49 is used, e.g. url +
                 // "constantly/49/o_49.json".
-                key = url + "constantly/49/o_49.json";
+                fileUrl = url + "constantly/49/o_49.json";
             }
-            _WebClient.DownloadDataAsync(new Uri(key));
+            _WebClient.DownloadDataAsync(new Uri(fileUrl));
             _WebClient.DownloadDataCompleted += MyWebClient1_DownloadDataCompleted;
         }
         private void MyWebClient1_DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs e)
